@@ -754,7 +754,7 @@ public class Enemy : MonoBehaviour
         // This resets the flight phase, so reaching the turn point triggers the setup again.
         isRotation = false;
         if(LoadingManager.GetInst() != null)
-            maxBlood = _mMaxBlood * LoadingManager.GetInst().sceneConfig.addBlood;
+            maxBlood = (float)(_mMaxBlood * LoadingManager.GetInst().sceneConfig.addBlood);
         // This runs the blood setter, so the bars refresh. It must come after maxBlood is set. A
         // maxBlood of zero or below would run the death sequence instead.
         blood = maxBlood;

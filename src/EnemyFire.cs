@@ -216,7 +216,7 @@ public class EnemyFire : MonoBehaviour {
         }
 
        //默认波次发射
-        if (info.bulletType == Bullet.bulletType.None) {
+        if (info.bulletType == Bullet.bulletType.DOWN) {
             //生成子弹
             var bullet = CreateBullet(info, index);
             //角度指向屏幕下方

@@ -16,6 +16,7 @@ public enum GameMode
     BOSS,
     SCUSSECE,
     SUMMARY,
+    PAUSE,
 }
 #endregion
 

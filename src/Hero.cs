@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Lean.Touch;
 using UnityEngine.UI;
 using System;
 using DG.Tweening;

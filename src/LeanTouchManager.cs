@@ -1,6 +1,4 @@
-using Lean.Touch;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 /// <summary>
 /// Empty on purpose; it only gives the scene object a static Inst accessor.

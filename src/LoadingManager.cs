@@ -90,7 +90,7 @@ public class LoadingManager : MonoBehaviour
          PlayerPrefs.SetInt(UserInfo.LEVEL + (i+1), 2);
         }
     }
-    public void ShowLoading(bool isShow)
+    public void ShowLoading(bool isShow = true)
     {
         if (loadingImage!=null)
             loadingImage.SetActive(isShow);

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using ExitGames.Client.Photon;
-using Photon;
-using Photon.Pun;
 using cn.bmob.api;
 using cn.bmob.tools;
 using cn.bmob.response;
@@ -14,8 +11,6 @@ using cn.bmob.http;
 using UnityEngine.Advertisements;
 using DG.Tweening;
 using UnityEngine.SceneManagement;
-using Assets.Scripts.UICommon.Login;
-using U3DSDK;
 
 /// <summary>
 /// 主界面UI管理器

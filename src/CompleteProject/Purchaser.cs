@@ -14,6 +14,7 @@ namespace CompleteProject
             BMOB = 1,
             QUICK = 2,
             ANYSDK = 3,
+            PCTEST = 4,
         } 
               
 
