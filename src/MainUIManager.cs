@@ -210,7 +210,6 @@ public class MainUIManager : GameInst<MainUIManager>
     {
         SoundManager.GetInst().PlaySound(SoundManager.AudioClips.clickButton, 1f);
         GameObject obj = DataInst<UIManagerData>.Inst.ShowUIPushStack("Store", true);
-        // ShowUIPushStack can return null, and SetStore is called only when a window came back.
         if (obj != null)
         {
             obj.GetComponent<Store>().SetStore((Store.StoreType)storeType);

@@ -143,7 +143,8 @@ public class SettingManager : MonoBehaviour
         }
         //重设物品描述
         GetConfig.GetInst().GetLanguages();
-        GameInst<MainUIManager>.GetInst().SetTopUI();
+        if (GameInst<MainUIManager>.GetInst() != null)
+            GameInst<MainUIManager>.GetInst().SetTopUI();
     }
 
     /// <summary>
@@ -192,6 +193,7 @@ public class SettingManager : MonoBehaviour
             }
         }
         SetLanguage();
+        if (GameInst<MainUIManager>.GetInst() == null) return;
         var moredubaitext = GameInst<MainUIManager>.GetInst().gameObject.GetComponentsInChildren<LanguageText>();
         foreach (LanguageText langugetext in moredubaitext)
         {

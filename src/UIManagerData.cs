@@ -30,7 +30,7 @@ public class UIManagerData : DataInst<UIManagerData>
         GameObject win = wins[_path];
         if (win == null)
         {
-            GameObject go = Object.Instantiate(Resources.Load(_path.TTOFormat("UI/{0}"))) as GameObject;
+            GameObject go = Object.Instantiate(Resources.Load("UI/{0}".TTOFormat(_path))) as GameObject;
             if (GameInst<MainUIManager>.GetInst()!=null)
             {
                 go.transform.SetParent(GameInst<MainUIManager>.GetInst().transform, false);
@@ -71,12 +71,6 @@ public class UIManagerData : DataInst<UIManagerData>
     public GameObject ShowUIPushStack(string _path, bool _save = true)
     {
 
-        // "Store" is never opened through the stack and returns null, so callers must handle a
-        // null result.
-        if (_path == "Store")
-        {
-            return null;
-        }
         if (!wins.ContainsKey(_path))
         {
             wins.Add(_path, null);
@@ -84,7 +78,7 @@ public class UIManagerData : DataInst<UIManagerData>
         GameObject win = wins[_path];
         if (win == null)
         {
-            GameObject go = Object.Instantiate(Resources.Load(_path.TTOFormat("UI/{0}"))) as GameObject;
+            GameObject go = Object.Instantiate(Resources.Load("UI/{0}".TTOFormat(_path))) as GameObject;
             if (GameInst<MainUIManager>.GetInst() != null)
             {
                 go.transform.SetParent(GameInst<MainUIManager>.GetInst().transform, false);
