@@ -90,12 +90,18 @@ public class Host
         var type = typeof(GameManager).Assembly.GetTypes().FirstOrDefault(t => t.FullName == typeName || t.Name == typeName)
             ?? throw new ArgumentException("no type " + typeName);
         var target = UnityEngine.Object.FindObjectOfType(type) ?? throw new ArgumentException("no active " + typeName);
-        var m = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+        var ms = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
             .Where(x => x.Name == method && x.GetParameters().Count(p => !p.IsOptional) <= args.Length && x.GetParameters().Length >= args.Length)
-            .OrderBy(x => x.GetParameters().Length).FirstOrDefault() ?? throw new ArgumentException("no method " + method + " taking " + args.Length + " arguments");
-        var ps = m.GetParameters();
-        var values = ps.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
-        m.Invoke(target, values);
+            .OrderBy(x => x.GetParameters().Length).ToList();
+        foreach (var m in ms)
+        {
+            object[] values;
+            try { values = m.GetParameters().Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray(); }
+            catch (Exception) when (m != ms.Last()) { continue; }
+            m.Invoke(target, values);
+            return;
+        }
+        throw new ArgumentException("no method " + method + " taking " + args.Length + " arguments");
     }
 
     static object Convert(string s, System.Type t)
@@ -103,6 +109,11 @@ public class Host
         if (t == typeof(GameObject)) return Path(s);
         if (typeof(Component).IsAssignableFrom(t)) return Path(s).GetComponent(t) ?? throw new ArgumentException("no " + t.Name + " at " + s);
         if (t.IsEnum) return Enum.Parse(t, s, true);
+        if (t == typeof(Vector2))
+        {
+            var xy = s.Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+            return new Vector2(xy[0], xy[1]);
+        }
         return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
     }
 

@@ -57,6 +57,7 @@ public class LoadingManager : MonoBehaviour
             PlayerPrefs.SetInt(UserInfo.AIRPLANE, 1);
             PlayerPrefs.SetInt(UserInfo.MISSILLECOUNT,3);
             PlayerPrefs.SetInt(UserInfo.GETGIFTCOUNT, 5);
+            PlayerPrefs.SetInt(UserInfo.LEVEL + 1, 1);
         }
 
         else

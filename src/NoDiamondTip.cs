@@ -43,17 +43,16 @@ public class NoDiamondTip : GameInst<NoDiamondTip>
         SoundManager.GetInst().PlaySound(SoundManager.AudioClips.clickButton, 1);
 
         // An already open Store is reused and always switched to the diamond page. Otherwise a new
-        // Store opens on curStoreType.
+        // Store opens on curStoreType. The open tip is closed under its own name.
+        DestroyWindow();
         if (DataInst<UIManagerData>.Inst.IsOpen("Store"))
         {
-            DataInst<UIManagerData>.Inst.CloseUI("NoDiamondTip");
             var obj = DataInst<UIManagerData>.Inst.GetOpenWin("Store");
             obj.GetComponent<Store>().SetStore(Store.StoreType.DIAMOND);
 
         }
         else
         {
-            DataInst<UIManagerData>.Inst.CloseUI("NoDiamondTip");
             DataInst<UIManagerData>.Inst.ShowUIPushStack("Store", true).GetComponent<Store>().SetStore(curStoreType);
         }
     }

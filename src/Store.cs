@@ -185,10 +185,9 @@ public class Store : StackUIBase
     // 初始化语言
     public void InitLanguage()
     {
-        // Relabels existing rows only. It assumes Start has already cloned one row per diamond
-        // entry, or GetChild(i) goes out of range.
+        // Relabels existing rows only; before Start has cloned them, only the template row.
         float price = 0;
-        for (int i = 0; i < diamondInfo.Count; i++)
+        for (int i = 0; i < windows[0].transform.childCount; i++)
         {
             if (PlayerPrefs.GetString(UserInfo.LANGUAGE) == UserInfo.CHINESE)
             {

@@ -230,6 +230,7 @@ public class UpgradeAddCounter : MonoBehaviour
         PlayerPrefs.SetInt(planeID + upgradeType.ToString() + lv, 2);
         upgradeItem.upgradeConfig = upgradeItem.upgradesConfig.GetLVCfg(PlayerPrefs.GetInt(MainUIManager.airPlaneID + curUpgradeType.ToString()));
         SetInite(lv);
+        upgradeItem.SetNeedCoin();
         PlayerPrefs.SetInt(UserInfo.HAVEUPGRADE, PlayerPrefs.GetInt(UserInfo.HAVEUPGRADE, 0) + 1);
         string HAVEUPGRADEDATE = UserInfo.HAVEUPGRADEDATE;
         // A missing date falls back to DateTime.MinValue, which never matches today, so the daily

@@ -36,20 +36,7 @@ public class UpgradeItem : MonoBehaviour
         if (upgradeConfig == null)
         {
             upgradeConfig = upgradesConfig.GetLVCfg(PlayerPrefs.GetInt(MainUIManager.airPlaneID + curUpgradeType.ToString()));
-            if (lv < 30)
-            {
-                nextUpgradeConfig = upgradesConfig.GetLVCfg(PlayerPrefs.GetInt(MainUIManager.airPlaneID + curUpgradeType.ToString()) + 1);
-                Debug.Log("money" + PlayerPrefs.GetInt(UserInfo.AIRPLANE, 1));
-                // Coin cost comes from the next level's "money" + airplane number field; at level
-                // 30 there is no next level, so moneyCount stays 0.
-                moneyCount = (int)(nextUpgradeConfig
-                    .GetType().GetField("money" + PlayerPrefs.GetInt(UserInfo.AIRPLANE, 1)).GetValue(nextUpgradeConfig));               
-                needCoin.text = "X" + moneyCount.ToString();
-            }
-            else
-            {
-                needCoin.text = string.Empty;
-            }
+            SetNeedCoin();
             // Restores the in-progress look after a restart when level lv+1 is still marked 1.
             if (isUpgrade(1, curUpgradeType, lv + 1))
             {
@@ -117,6 +104,28 @@ public class UpgradeItem : MonoBehaviour
     void Update()
     {
 
+    }
+
+    /// <summary>
+    /// Reads the next level's price into moneyCount and the coin label; Start and a finished
+    /// upgrade call it.
+    /// </summary>
+    public void SetNeedCoin()
+    {
+        if (lv < 30)
+        {
+            nextUpgradeConfig = upgradesConfig.GetLVCfg(PlayerPrefs.GetInt(MainUIManager.airPlaneID + curUpgradeType.ToString()) + 1);
+            Debug.Log("money" + PlayerPrefs.GetInt(UserInfo.AIRPLANE, 1));
+            // Coin cost comes from the next level's "money" + airplane number field; at level
+            // 30 there is no next level, so moneyCount stays 0.
+            moneyCount = (int)(nextUpgradeConfig
+                .GetType().GetField("money" + PlayerPrefs.GetInt(UserInfo.AIRPLANE, 1)).GetValue(nextUpgradeConfig));               
+            needCoin.text = "X" + moneyCount.ToString();
+        }
+        else
+        {
+            needCoin.text = string.Empty;
+        }
     }
     public void ClickUpgrade()
     {

@@ -208,8 +208,8 @@ public class UserInfo
 
     public static bool SpendCoin(int spendCoin)
     {
-        // A zero cost always succeeds; on shortage the prompt gets the missing amount, for example
-        // cost 100 with 40 owned asks for 60.
+        // A zero cost always succeeds; on shortage the prompt gets the cost and shows the missing
+        // amount, for example cost 100 with 40 owned shows 60.
         if (spendCoin <= GetInst().myCoin)
         {
             GetInst().myCoin -= spendCoin;
@@ -219,7 +219,7 @@ public class UserInfo
         {
             GameObject noCoinTip = DataInst<UIManagerData>.Inst.OpenUI("NoCoinTip");
             noCoinTip.GetComponent<NoDiamondTip>().curStoreType = Store.StoreType.COIN;
-            noCoinTip.GetComponent<NoDiamondTip>().needCoin = spendCoin-GetInst().myCoin;
+            noCoinTip.GetComponent<NoDiamondTip>().needCoin = spendCoin;
             noCoinTip.GetComponent<NoDiamondTip>().Init();
 
             return false;
@@ -256,9 +256,8 @@ public class UserInfo
         {
             GameObject noDiamondTip = DataInst<UIManagerData>.Inst.OpenUI("NoDiamondTip");
             noDiamondTip.GetComponent<NoDiamondTip>().curStoreType = Store.StoreType.DIAMOND;
-            // needCoin is the tip's only shortfall field, so it also carries the diamond shortfall
-            // here.
-            noDiamondTip.GetComponent<NoDiamondTip>().needCoin = spendDiamond - GetInst().myDiamond;
+            // needCoin is the tip's only cost field, so it also carries the diamond cost here.
+            noDiamondTip.GetComponent<NoDiamondTip>().needCoin = spendDiamond;
             noDiamondTip.GetComponent<NoDiamondTip>().Init();
 
             return false;

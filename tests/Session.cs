@@ -35,6 +35,14 @@ public sealed class Session
         type.GetMethod("Start").Invoke(host, new object[] { scene });
     }
 
+    /// <summary>A save folder holding the given PlayerPrefs (a JSON object), as a player's earlier runs left it.</summary>
+    public static string Saved(string prefs)
+    {
+        string dir = Directory.CreateTempSubdirectory("game-test").FullName;
+        File.WriteAllText(Path.Combine(dir, "PlayerPrefs.json"), prefs);
+        return dir;
+    }
+
     /// <summary>Runs host commands and returns what they printed.</summary>
     public string Do(params string[] commands)
     {

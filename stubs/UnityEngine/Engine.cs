@@ -93,10 +93,14 @@ namespace UnityEngine
             var op = pendingOperation;
             pendingScene = null;
             pendingOperation = null;
+            string file = Path.Combine(ScenesFolder, name + ".json");
+            if (!File.Exists(file))
+            {
+                Debug.LogError("Scene '" + name + "' couldn't be loaded: there is no " + file);
+                return;
+            }
             foreach (var go in objects.ToList())
                 if (!go.destroyed && go.transform.parent == null && !go.persistent) DestroyNow(go);
-            string file = Path.Combine(ScenesFolder, name + ".json");
-            if (!File.Exists(file)) throw new FileNotFoundException("Scene '" + name + "' couldn't be loaded: no " + file);
             SceneName = name;
             var roots = Loader.LoadScene(File.ReadAllText(file));
             foreach (var root in roots)
