@@ -205,6 +205,47 @@ public class AdsTest : GameInst<AdsTest>
     }
 
     /// <summary>
+    /// Takes one gift off the count after a rewarded ad and refreshes the counters that show it.
+    /// </summary>
+    void TakeGift()
+    {
+        // No floor is applied here. An unset key reads as 0, so the first decrement stores
+        // -1.
+        PlayerPrefs.SetInt(UserInfo.GETGIFTCOUNT, PlayerPrefs.GetInt(UserInfo.GETGIFTCOUNT) - 1);
+
+
+        // Both the main menu counter and an open NoCoinTip may show the "n/5" count, so
+        // each is refreshed. Either is skipped when absent.
+        if (GameInst<MainUIManager>.GetInst() != null && GameInst<MainUIManager>.GetInst().giftAddCount != null)
+        {
+            GameInst<MainUIManager>.GetInst().giftAddCount.countText.text = PlayerPrefs.GetInt(UserInfo.GETGIFTCOUNT) + "/5";
+            GameInst<MainUIManager>.GetInst().giftAddCount.isGift = true;
+            GameInst<MainUIManager>.GetInst().giftAddCount.giftCount = PlayerPrefs.GetInt(UserInfo.GETGIFTCOUNT);
+            GameInst<MainUIManager>.GetInst().giftAddCount.dateOfExit = System.DateTime.Now;
+        }
+
+
+        GameObject noCoinTip = DataInst<UIManagerData>.Inst.GetOpenWin("NoCoinTip");
+
+        if (noCoinTip != null)
+        {
+            if (noCoinTip.GetComponent<NoDiamondTip>().giftAddCount != null)
+            {
+                noCoinTip.GetComponent<NoDiamondTip>().giftAddCount.countText.text = PlayerPrefs.GetInt(UserInfo.GETGIFTCOUNT) + "/5";
+                noCoinTip.GetComponent<NoDiamondTip>().giftAddCount.isGift = true;
+                noCoinTip.GetComponent<NoDiamondTip>().giftAddCount.giftCount = PlayerPrefs.GetInt(UserInfo.GETGIFTCOUNT);
+                noCoinTip.GetComponent<NoDiamondTip>().giftAddCount.dateOfExit = System.DateTime.Now;
+            }
+        }
+
+
+        // Persisted so the gift state survives a restart. The date is written in the
+        // current culture's default DateTime format.
+        PlayerPrefs.SetInt(UserInfo.ISGIFT, 1);
+        PlayerPrefs.SetString(UserInfo.GIFTDATA, System.DateTime.Now.ToString());
+    }
+
+    /// <summary>
     /// Rewarded result from Unity Ads. Only Finished grants the fixed 300 coins; Skipped gives
     /// nothing.
     /// </summary>
@@ -218,40 +259,7 @@ public class AdsTest : GameInst<AdsTest>
 
                 UserInfo.GetInst().myCoin += 300;
                 DataInst<UIManagerData>.Inst.OpenUI("GetCoinTip").GetComponent<GetCoinTip>().coinCount = 300;
-                // No floor is applied here. An unset key reads as 0, so the first decrement stores
-                // -1.
-                PlayerPrefs.SetInt(UserInfo.GETGIFTCOUNT, PlayerPrefs.GetInt(UserInfo.GETGIFTCOUNT) - 1);
-
-
-                // Both the main menu counter and an open NoCoinTip may show the "n/5" count, so
-                // each is refreshed. Either is skipped when absent.
-                if (GameInst<MainUIManager>.GetInst() != null && GameInst<MainUIManager>.GetInst().giftAddCount != null)
-                {
-                    GameInst<MainUIManager>.GetInst().giftAddCount.countText.text = PlayerPrefs.GetInt(UserInfo.GETGIFTCOUNT) + "/5";
-                    GameInst<MainUIManager>.GetInst().giftAddCount.isGift = true;
-                    GameInst<MainUIManager>.GetInst().giftAddCount.giftCount = PlayerPrefs.GetInt(UserInfo.GETGIFTCOUNT);
-                    GameInst<MainUIManager>.GetInst().giftAddCount.dateOfExit = System.DateTime.Now;
-                }
-
-
-                GameObject noCoinTip = DataInst<UIManagerData>.Inst.GetOpenWin("NoCoinTip");
-
-                if (noCoinTip != null)
-                {
-                    if (noCoinTip.GetComponent<NoDiamondTip>().giftAddCount != null)
-                    {
-                        noCoinTip.GetComponent<NoDiamondTip>().giftAddCount.countText.text = PlayerPrefs.GetInt(UserInfo.GETGIFTCOUNT) + "/5";
-                        noCoinTip.GetComponent<NoDiamondTip>().giftAddCount.isGift = true;
-                        noCoinTip.GetComponent<NoDiamondTip>().giftAddCount.giftCount = PlayerPrefs.GetInt(UserInfo.GETGIFTCOUNT);
-                        noCoinTip.GetComponent<NoDiamondTip>().giftAddCount.dateOfExit = System.DateTime.Now;
-                    }
-                }
-
-
-                // Persisted so the gift state survives a restart. The date is written in the
-                // current culture's default DateTime format.
-                PlayerPrefs.SetInt(UserInfo.ISGIFT, 1);
-                PlayerPrefs.SetString(UserInfo.GIFTDATA, System.DateTime.Now.ToString());
+                TakeGift();
 
                 break;
 
@@ -458,6 +466,7 @@ public class AdsTest : GameInst<AdsTest>
             
             GetCoinTip getCoinTip = DataInst<UIManagerData>.Inst.OpenUI("GetCoinTip").GetComponent<GetCoinTip>();
             getCoinTip.coinCount = 300;
+            TakeGift();
             // Refreshes the no-diamond window only if one is open.
             if (NoDiamondTip.GetInst() != null)
             {

@@ -23,6 +23,8 @@ public class GetCoinTip : GameInst<GetCoinTip>
     // Update is called once per frame
     void Update()
     {
+        // The window is cached and reopened with a new amount, so the label follows it.
+        getCoinCount.text = coinCount.ToString();
 
 
     }

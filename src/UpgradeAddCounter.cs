@@ -247,17 +247,17 @@ public class UpgradeAddCounter : MonoBehaviour
         }
 
         // Per-type totals and daily counts use keys built from the enum name, such as "HAVE" +
-        // type and "DAY" + type.
+        // type and "DAYHAVE" + type, with the date under "HAVE" + type + "DATE".
         PlayerPrefs.SetInt("HAVE" + curUpgradeType.ToString(), PlayerPrefs.GetInt("HAVE" + curUpgradeType.ToString(), 0) + 1);
-        DateTime typeDay = DateTime.Parse(PlayerPrefs.GetString(curUpgradeType.ToString() + "DATE", DateTime.MinValue.ToString()));
+        DateTime typeDay = DateTime.Parse(PlayerPrefs.GetString("HAVE" + curUpgradeType.ToString() + "DATE", DateTime.MinValue.ToString()));
         if (UserInfo.IsOneDay(typeDay, DateTime.Today))
         {
-            PlayerPrefs.SetInt("DAY" + curUpgradeType.ToString(), PlayerPrefs.GetInt("DAY" + curUpgradeType.ToString(), 0) + 1);
+            PlayerPrefs.SetInt("DAYHAVE" + curUpgradeType.ToString(), PlayerPrefs.GetInt("DAYHAVE" + curUpgradeType.ToString(), 0) + 1);
         }
         else
         {
-            PlayerPrefs.SetString(curUpgradeType.ToString() + "DATE", DateTime.Today.ToString());
-            PlayerPrefs.SetInt("DAY" + curUpgradeType.ToString(), 1);
+            PlayerPrefs.SetString("HAVE" + curUpgradeType.ToString() + "DATE", DateTime.Today.ToString());
+            PlayerPrefs.SetInt("DAYHAVE" + curUpgradeType.ToString(), 1);
         }
 
         // Marks the first two achievement entries for refresh; this is skipped when no

@@ -100,11 +100,7 @@ public class UserInfo
 
     public static string HAVELIFE = "HAVELIFE"; //“累计强化飞机生命X次”
     public static string HAVELIFEDATE = "HAVELIFEDATE"; //“累计强化飞机生命X次”
-    /// <summary>
-    /// Its value is "DAYHAVEHEART", the same key as DAYHAVEHEART, so both names read and write one
-    /// counter.
-    /// </summary>
-    public static string DAYHAVELIFE = "DAYHAVEHEART"; //“当日强化飞机生命X次”
+    public static string DAYHAVELIFE = "DAYHAVELIFE"; //“当日强化飞机生命X次”
 
     public static string HAVEMAINGUN = "HAVEMAINGUN"; //“累计强化飞机主炮X次”
     public static string HAVEMAINGUNDATE = "HAVEMAINGUNDATE"; //“累计强化飞机主炮X次”
