@@ -84,12 +84,15 @@ public class Host
     void Call(string rest)
     {
         string[] w = rest.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
-        int dot = w[0].LastIndexOf('.');
-        string typeName = w[0].Substring(0, dot), method = w[0].Substring(dot + 1);
-        string[] args = w.Length > 1 ? w[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0];
+        string[] at = w[0].Split('@', 2);
+        int dot = at[0].LastIndexOf('.');
+        string typeName = at[0].Substring(0, dot), method = at[0].Substring(dot + 1);
+        string[] args = (w.Length > 1 ? w[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0])
+            .Select(a => a == "\"\"" ? "" : a).ToArray();
         var type = typeof(GameManager).Assembly.GetTypes().FirstOrDefault(t => t.FullName == typeName || t.Name == typeName)
             ?? throw new ArgumentException("no type " + typeName);
-        var target = UnityEngine.Object.FindObjectOfType(type) ?? throw new ArgumentException("no active " + typeName);
+        var target = (at.Length > 1 ? Path(at[1]).GetComponent(type) : UnityEngine.Object.FindObjectOfType(type))
+            ?? throw new ArgumentException("no active " + typeName);
         var ms = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
             .Where(x => x.Name == method && x.GetParameters().Count(p => !p.IsOptional) <= args.Length && x.GetParameters().Length >= args.Length)
             .OrderBy(x => x.GetParameters().Length).ToList();

@@ -51,6 +51,8 @@ public class OnlineTests
         var game = new Session(data: Folder("{ \"Commander\": [ { \"objectId\": \"z1\", \"playername\": \"Zed\", \"score\": 900 } ] }"));
         game.Do("call LanguageInit.ClickEnglish", "call MainUIManager.ClickSettingWindow", "call SettingManager.ClickInitSetNameOK");
         Assert.Equal("NoNameTip(Clone)", game.Show("Canvas/NoNameTip(Clone)"));
+        game.Do("call SettingManager.SetName \"\"", "frames 3");
+        Assert.Equal("Tip text=\"Name cannot be empty\"", game.Show("Canvas/Setting(Clone)/Name/Tip"));
         game.Do("call SettingManager.SetName theadmin", "frames 3");
         Assert.Equal("Tip text=\"Name contains banned words\"", game.Show("Canvas/Setting(Clone)/Name/Tip"));
         game.Do("call SettingManager.SetName Zed", "frames 3");
