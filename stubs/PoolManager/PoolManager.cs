@@ -1,6 +1,7 @@
 // PoolManager replacement (small working replacement) of PathologicalGames' pools: PoolManager.Pools,
 // SpawnPool (Spawn by prefab or pool name, Despawn, DespawnAll, prefabPools) and PrefabPool limits with
-// FIFO reuse. Spawned objects are real clones, parked inactive under the pool when despawned.
+// FIFO reuse. Spawned objects are real clones, parked inactive where they are when despawned, as the
+// real Despawn leaves the parent alone.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -122,7 +123,6 @@ namespace PathologicalGames
             pp.spawned.Remove(instance);
             pp.despawned.Add(instance);
             instance.gameObject.SetActive(false);
-            instance.SetParent(group, true);
         }
 
         public void DespawnAll()
