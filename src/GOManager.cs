@@ -19,8 +19,9 @@ public class GOManager : MonoBehaviour
     }
     public void EndGo()
     {
-        // Play resumes and touch input is re-enabled before the overlay hides itself.
-        DataInst<GameManagerData>.Inst.SetGameMode(GameMode.PLAYING);
+        // Play resumes in the mode it was paused in and touch input is re-enabled before the overlay
+        // hides itself.
+        DataInst<GameManagerData>.Inst.SetGameMode(DataInst<GameManagerData>.Inst.lastGameSDtate);
      DataInst<GameManagerData>.Inst.SetLeanTouchManagerEnable(true);
         
         gameObject.SetActive(false);

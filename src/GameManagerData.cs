@@ -25,7 +25,7 @@ public class GameManagerData : DataInst<GameManagerData>
     public int curEnumyCount = 10;
     int cllltlayer = 1;
     int BossShowCutDown = 10;
-    GameMode lastGameSDtate;
+    public GameMode lastGameSDtate;
     /// <summary>
     /// 难度扩张列表
     /// </summary>
@@ -419,8 +419,10 @@ public class GameManagerData : DataInst<GameManagerData>
 
     public void GamePause()
     {
-        // The current mode is saved before pausing; it is not read in this file.
-        lastGameSDtate = GameInst<GameManager>.Inst.curGameMode;
+        // The mode is saved before pausing, for GOManager.EndGo to resume it; a pause during a pause
+        // (a death in the 3-2-1 countdown) keeps the mode saved first.
+        if (GameInst<GameManager>.Inst.curGameMode != GameMode.PAUSE)
+            lastGameSDtate = GameInst<GameManager>.Inst.curGameMode;
         GameInst<GameManager>.Inst.curGameMode = GameMode.PAUSE;
         GameInst<Hero>.GetInst().GetComponent<LeanTouchManager>().enabled = GameInst<Hero>.GetInst().GetComponent<Hero>().enabled = false;
         UserInfo.myPoolManager.gameObject.SetActive(false);
