@@ -46,6 +46,9 @@ public class OVER : StackUIBase
     public void InitData()
     {
         needCoin.text = "X" + (GameInst<GameUIManager>.GetInst().continueMatchIndex + 1).ToString();
+        closeTimes = 10;
+        isOverTime = true;
+        overTimeImage.gameObject.SetActive(true);
     }
 	
 	void Update () 
