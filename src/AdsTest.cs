@@ -434,8 +434,8 @@ public class AdsTest : GameInst<AdsTest>
     {
     }
     /// <summary>
-    /// One Yomob callback serves every placement, and curADS picks the grant. Only REWARD and
-    /// CONTINUE have branches.
+    /// One Yomob callback serves every placement, and curADS picks the grant: REWARD, CONTINUE or
+    /// SUMMARY.
     /// </summary>
     public void OnAdRewardSuccess(string ret)
     {
@@ -469,6 +469,14 @@ public class AdsTest : GameInst<AdsTest>
         {
             OVER.GetInst().ContinueSuccess();
             Tianti.AppLogger.onEvent("ShowContinueAD", "@last");
+        }
+        else if (curADS == ADS.SUMMARY)
+        {
+            UserInfo.GetInst().myCoin += GameInst<GameUIManager>.GetInst().coinCount;
+            GetCoinTip getCoinTip = DataInst<UIManagerData>.Inst.OpenUI("GetCoinTip").GetComponent<GetCoinTip>();
+            getCoinTip.coinCount = GameInst<GameUIManager>.GetInst().coinCount;
+            getCoinTip.getCoinCount.text = GameInst<GameUIManager>.GetInst().coinCount.ToString();
+            Destroy(GameInst<Summary>.GetInst().doubleButton);
         }
 
         Debug.Log(ret);
