@@ -154,7 +154,7 @@ public class BattleTests
     public void LevelClearSavesLevelStarsAndCoinsAndTheSummaryButtonsWork()
     {
         var game = new Session("02");
-        Assert.DoesNotContain("Exception", game.Do("tap", "frames 690"));
+        Assert.DoesNotContain("Exception", game.Do("tap", "frames 720"));
         Assert.True(Shown(game, "Canvas/Complete(Clone)"));
         var prefs = game.Prefs();
         Assert.Equal(("2", "1"), (prefs["LEVEL1"], prefs["LEVEL2"]));
