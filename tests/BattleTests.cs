@@ -20,14 +20,14 @@ public class BattleTests
     public void PlayGameTakesStaminaAndLoadsTheLevel()
     {
         var game = new Session();
-        game.Do("call LevelsManager.PlayGame");
+        game.Do("call MainUIManager.ClickWindow 3", "call LevelsManager.PlayGame");
         Assert.True(Shown(game, "LoadingManager/LoadingImage"));
         game.Do("frames 1");
         Assert.True(Shown(game, "GameManager"));
         Assert.Equal("4", game.Prefs()["Lifes"]);
 
         var tired = new Session(data: Save("{ \"chushihua\": 1, \"Lifes\": 0 }"));
-        tired.Do("call LevelsManager.PlayGame", "frames 1");
+        tired.Do("call MainUIManager.ClickWindow 3", "call LevelsManager.PlayGame", "frames 1");
         Assert.True(Shown(tired, "Canvas/LifeTip(Clone)"));
         Assert.False(Shown(tired, "GameManager"));
     }
