@@ -1,22 +1,21 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// The battle scene 02 holds a copy of the menu's persistent LoadingManager object, so started on its own it
-// plays level 1 (the copy stands down when the menu's own object comes along).
 public class BattleTests
 {
-    static string Save(string prefs)
+    /// <summary>Level 1 from the menu's level window, as a player starts it.</summary>
+    static Session Level(string prefs = null)
     {
-        string dir = Directory.CreateTempSubdirectory("game-test").FullName;
-        File.WriteAllText(Path.Combine(dir, "PlayerPrefs.json"), prefs);
-        return dir;
+        var game = new Session(data: prefs == null ? null : Session.Saved(prefs));
+        game.Do("call MainUIManager.ClickWindow 3", "call LevelsManager.PlayGame", "frames 1");
+        return game;
     }
 
     static int Number(string shown) => int.Parse(Regex.Match(shown, "text=\"X?(-?\\d+)").Groups[1].Value);
 
     static bool Shown(Session game, string path) => game.Show(path) is var s && !s.StartsWith("error") && !s.Contains("(off)");
 
-    [Fact(Skip = "needs the level window (LevelsManager) that the menu issue adds to Main.json")]
+    [Fact]
     public void PlayGameTakesStaminaAndLoadsTheLevel()
     {
         var game = new Session();
@@ -26,7 +25,7 @@ public class BattleTests
         Assert.True(Shown(game, "GameManager"));
         Assert.Equal("4", game.Prefs()["Lifes"]);
 
-        var tired = new Session(data: Save("{ \"chushihua\": 1, \"Lifes\": 0 }"));
+        var tired = new Session(data: Session.Saved("{ \"chushihua\": 1, \"LEVEL1\": 1, \"Lifes\": 0 }"));
         tired.Do("call MainUIManager.ClickWindow 3", "call LevelsManager.PlayGame", "frames 1");
         Assert.True(Shown(tired, "Canvas/LifeTip(Clone)"));
         Assert.False(Shown(tired, "GameManager"));
@@ -35,7 +34,7 @@ public class BattleTests
     [Fact]
     public void TapStartsPlayAndTheRoundsComeInOrder()
     {
-        var game = new Session("02");
+        var game = Level();
         game.Do("frames 30");
         Assert.Equal("Time text=\"\"", game.Show("Canvas/Time"));
         Assert.False(Shown(game, "Round_01(Clone)"));
@@ -51,7 +50,7 @@ public class BattleTests
     [Fact]
     public void AutoFireKillsEnemiesForScoreAndCoinsWhileEnemyFireHitsTheHero()
     {
-        var game = new Session("02");
+        var game = Level();
         string log = game.Do("tap", "frames 400");
         Assert.True(Number(game.Show("Canvas/Score")) >= 1000);
         Assert.True(Number(game.Show("Canvas/Coin")) > 0);
@@ -69,7 +68,7 @@ public class BattleTests
     [Fact]
     public void SkillBombSpendsAMissileAndBlastsThenDoesNothingWithNoneLeft()
     {
-        var game = new Session("02", Save("{ \"chushihua\": 1, \"MISSILLECOUNT\": 1 }"));
+        var game = Level("{ \"chushihua\": 1, \"LEVEL1\": 1, \"MISSILLECOUNT\": 1 }");
         game.Do("tap", "frames 60", "call GameUIManager.ClickSkill");
         Assert.True(Shown(game, "Skill(Clone)"));
         Assert.Equal("Skill sprite=skill button(disabled)", game.Show("Canvas/Skill"));
@@ -85,7 +84,7 @@ public class BattleTests
     [Fact]
     public void PauseFreezesPlayAndTheCountdownResumesTheModeItWasPausedIn()
     {
-        var game = new Session("02");
+        var game = Level();
         game.Do("call GameUIManager.ClickPause", "call Pause.SetVibrateEnable false");
         Assert.True(Shown(game, "Canvas/Pause(Clone)"));
         Assert.Equal("1", game.Prefs()["ISVIBRATE"]);
@@ -103,7 +102,10 @@ public class BattleTests
         Assert.Equal("PoolPool (off)", game.Show("PoolPool"));
         game.Do("call Pause.ClickCloseWindow", "frames 135");
         Assert.Equal("Time text=\"3.03\"", game.Show("Canvas/Time"));
-        game.Do("call GameUIManager.ClickPause", "call Pause.SetRestart");
+        string options = game.Do("call GameUIManager.ClickPause", "call Pause.SetOptions", "call SettingManager.ClickLanguage true");
+        Assert.DoesNotContain("Exception", options);
+        Assert.Equal("ENGLISH", game.Prefs()["LANGUAGE"]);
+        game.Do("call SettingManager.ClickBack", "call Pause.SetRestart");
         Assert.Equal("Time text=\"\"", game.Show("Canvas/Time"));
         game.Do("call GameUIManager.ClickPause", "call Pause.SetHome", "frames 1");
         Assert.True(Shown(game, "Canvas/MainWindow"));
@@ -122,7 +124,7 @@ public class BattleTests
     [Fact]
     public void DeathRevivesWithDiamondsOrThroughTheAdAndOtherwiseEndsTheGame()
     {
-        var game = new Session("02", Save("{ \"MYDIAMOND\": 1 }"));
+        var game = Level("{ \"MYDIAMOND\": 1 }");
         game.Do("tap", "frames 392");
         DieUnderTheGunship(game);
         Assert.Equal("Need text=\"X1\"", game.Show("Canvas/Relife(Clone)/Coin/Need"));
@@ -142,7 +144,7 @@ public class BattleTests
         Assert.Equal("Red sprite=bloodRed", game.Show("Canvas/Blood/Red"));
         Assert.False(Shown(game, "Canvas/Relife(Clone)"));
 
-        var lost = new Session("02");
+        var lost = Level();
         lost.Do("tap", "frames 392");
         DieUnderTheGunship(lost);
         lost.Do("frames 300");
@@ -153,7 +155,7 @@ public class BattleTests
     [Fact]
     public void LevelClearSavesLevelStarsAndCoinsAndTheSummaryButtonsWork()
     {
-        var game = new Session("02");
+        var game = Level();
         Assert.DoesNotContain("Exception", game.Do("tap", "frames 720"));
         Assert.True(Shown(game, "Canvas/Complete(Clone)"));
         var prefs = game.Prefs();
@@ -177,11 +179,11 @@ public class BattleTests
         Assert.Equal(500 + 2 * coins + "", game.Prefs()["MYCOIN"]);
 
         game.Do("call Summary.ClickRetry");
-        Assert.Equal("4", game.Prefs()["Lifes"]);
+        Assert.Equal("3", game.Prefs()["Lifes"]);
         Assert.Equal("Time text=\"\"", game.Show("Canvas/Time"));
         foreach (var (button, window) in new[] { ("ClickNext", "LevelWindow"), ("ClickInMain", "MainWindow"), ("ClickInUpgrade", "UpgradeWindow") })
         {
-            var again = new Session("02");
+            var again = Level();
             again.Do("tap", "call LoadingManager.ClickCompleta", "frames 160", "tap", "call Summary." + button, "frames 1");
             Assert.True(Shown(again, "Canvas/" + window));
         }

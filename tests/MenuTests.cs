@@ -101,7 +101,7 @@ public class MenuTests
         var game = Returning("\"ALLSTAR\": 3, \"1STAR1\": 1, \"1STAR2\": 1, \"1STAR3\": 1, \"10001STAR1\": 1, \"LEVEL2\": 0");
         game.Do("call MainUIManager.ClickWindow 3");
         Assert.Equal("SceneID text=\"01\" color=(0,1,0.9)", game.Show("Canvas/LevelWindow/Info/SceneID"));
-        Assert.Equal("Mission1 text=\"Score 2000 points\"", game.Show("Canvas/LevelWindow/Info/Missions/Mission1"));
+        Assert.Equal("Mission1 text=\"Score 1500 points\"", game.Show("Canvas/LevelWindow/Info/Missions/Mission1"));
         Assert.Equal("Star1 sprite=activeStar", game.Show("Canvas/LevelWindow/Info/Missions/Stars/Star1"));
         Assert.Equal("Star2 sprite=unActiveStar", game.Show("Canvas/LevelWindow/Info/Missions/Stars/Star2"));
         Assert.Equal("D1", game.Show("Canvas/LevelWindow/Info/Diffcult/D1"));
