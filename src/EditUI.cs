@@ -43,7 +43,14 @@ public class EditUI : MonoBehaviour
     // Use this for initialization
     private void Start()
     {
-
+        // One button per group prefab in the folder that effectPrefabPath names.
+        foreach (GameObject mPrefab in Resources.LoadAll<GameObject>(effectPrefabPath.Substring("Assets/Resources/".Length)))
+        {
+            prefabs.Add(mPrefab);
+            Button button = Instantiate(Resources.Load<Button>("editButton"), buttonsItemParent, false);
+            button.name = button.GetComponentInChildren<Text>().text = mPrefab.name;
+            button.onClick.AddListener(() => OnClickLevelButton(mPrefab, effectPrefabPath + "/" + mPrefab.name, button));
+        }
     }
 
     // Update is called once per frame
@@ -66,7 +73,7 @@ public class EditUI : MonoBehaviour
     //修改组的名称
     public void SetName(string newName)
     {
-
+        EditGroup.GetInst().enemyBornRound.gameObject.name = newName;
     }
 
     private void OnClickLevelButton(GameObject mPrefab, string path, Button button)

@@ -58,13 +58,12 @@ public class EnemyBornEditUI : MonoBehaviour
         // SetInit runs before the GameObject.Find calls, and it needs enemyBorn to be set first.
         SetInit();
 
-        // The pickers are found by name, and Find only sees active objects, so they must be active
-        // while this Start runs.
-        enemyImageManager = GameObject.Find("EnemyImages");
+        // The pickers are found by name under BornInfo, hidden or not.
+        enemyImageManager = BornInfo.GetInst().transform.Find("EnemyImages").gameObject;
 
-        bulletImageManager = GameObject.Find("BulletImages");
+        bulletImageManager = BornInfo.GetInst().transform.Find("BulletImages").gameObject;
 
-        wayImageManager = GameObject.Find("PathImages");
+        wayImageManager = BornInfo.GetInst().transform.Find("PathImages").gameObject;
 
     }
 
@@ -122,7 +121,7 @@ public class EnemyBornEditUI : MonoBehaviour
     //设置名字
     public void SetName(string newName)
     {
-
+        enemyBorn.name = newName;
     }
 
     //修改游戏物体
@@ -159,16 +158,13 @@ public class EnemyBornEditUI : MonoBehaviour
         enemyBorn.isTurn = isturn;
     }
 
-    /// <summary>
-    /// int.Parse throws on empty or decimal text, so a speed of 2.5 is rejected.
-    /// </summary>
     public void SetEnemySpeed(string speed)
     {
-        enemyBorn.enemySpeed = int.Parse(speed);
+        enemyBorn.enemySpeed = float.Parse(speed);
     }
     public void SetRotSpeed(string speed)
     {
-        enemyBorn.rotSpeed = int.Parse(speed);
+        enemyBorn.rotSpeed = float.Parse(speed);
     }
 
     public void SetEnemyBornDirect()

@@ -31,7 +31,13 @@ public class RoundWindow : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-
+        // One button per level round prefab under EnemyBorn.
+        foreach (GameObject mPrefab in Resources.LoadAll<GameObject>("EnemyBorn"))
+        {
+            Button button = Instantiate(Resources.Load<Button>("editButton"), buttonsItemParent, false);
+            button.name = button.GetComponentInChildren<Text>().text = mPrefab.name;
+            button.onClick.AddListener(() => OnClickLevelButton(mPrefab, "EnemyBorn/" + mPrefab.name, button));
+        }
     }
 
     // Update is called once per frame
