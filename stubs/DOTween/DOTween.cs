@@ -18,12 +18,14 @@ namespace DG.Tweening
     public class Tweener : Tween
     {
         internal Vector3 from, to;
+        internal bool started;
         internal Transform transform;
 
         internal bool Step()
         {
             if (killed || transform == null) return false;
             if (!playing) return true;
+            if (!started) { started = true; from = transform.position; } // DOTween takes the start value when the tween starts
             elapsed += Time.deltaTime;
             float t = duration <= 0 ? 1 : Mathf.Clamp01(elapsed / duration);
             transform.position = from + (to - from) * (t * (2 - t));
@@ -42,7 +44,7 @@ namespace DG.Tweening
     {
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
-            var tw = new Tweener { target = target, transform = target, from = target.position, to = endValue, duration = duration };
+            var tw = new Tweener { target = target, transform = target, to = endValue, duration = duration };
             DOTween.tweens.Add(tw);
             Engine.tickers.Add(() => { bool more = tw.Step(); if (!more) DOTween.tweens.Remove(tw); return more; });
             return tw;
