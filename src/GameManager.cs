@@ -89,8 +89,8 @@ public class GameManager : GameInst<GameManager>
     {
         if (DataInst<GameManagerData>.Inst.IsFinityWar)
         {
-            // In endless mode any tap switches to PLAYING, even after the intro has already run.
-            if (Input.GetMouseButtonDown(0))
+            // In endless mode a tap starts play from READY, as in a level.
+            if (curGameMode == GameMode.READY && Input.GetMouseButtonDown(0))
             {
                 if (startAnimator != null)
                 {
