@@ -108,6 +108,8 @@ public class GameManagerData : DataInst<GameManagerData>
         FrameLv = 120;
         DoubleMedium = 0;
         FinityDuringTime = 1;
+        bossCutDownTime = 55;
+        IsCreateJingYin = true;
     }
 
     /// <summary>
