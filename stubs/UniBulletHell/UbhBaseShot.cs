@@ -9,8 +9,6 @@ using UnityEngine;
 
 public abstract class UbhBaseShot : UbhMonoBehaviour
 {
-    /// <summary>Bullets farther than this from the world origin are released.</summary>
-    const float ReleaseDistance = 40f;
     static Type bulletType;
 
     public GameObject _BulletPrefab;
@@ -53,8 +51,9 @@ public abstract class UbhBaseShot : UbhMonoBehaviour
             false, 0f, 0f, UbhUtil.AXIS.X_AND_Y);
     }
 
-    /// <summary>Deactivates the bullet once it is farther than 40 units from the world origin. The watch runs
-    /// on the bullet itself, so it goes on if this shot is switched off; if this shot is gone, the bullet is destroyed.</summary>
+    /// <summary>Deactivates the bullet once it has left the main camera's view (before the game's own bullet
+    /// script would hand it to a pool that never spawned it). The watch runs on the bullet itself, so it goes on
+    /// if this shot is switched off; if this shot is gone, the bullet is destroyed.</summary>
     protected void AutoReleaseBulletGameObject(GameObject goBullet)
     {
         if (goBullet == null || !goBullet.activeInHierarchy) return;
@@ -63,8 +62,16 @@ public abstract class UbhBaseShot : UbhMonoBehaviour
 
     IEnumerator ReleaseWhenFar(GameObject goBullet)
     {
-        while (goBullet.transform.position.sqrMagnitude < ReleaseDistance * ReleaseDistance) yield return null;
+        while (InView(goBullet.transform.position)) yield return null;
         if (this == null) Destroy(goBullet); else goBullet.SetActive(false);
+    }
+
+    static bool InView(Vector3 p)
+    {
+        Camera cam = Camera.main;
+        if (cam == null) return p.sqrMagnitude < 40f * 40f;
+        Vector3 s = cam.WorldToScreenPoint(p);
+        return s.x >= 0 && s.x <= Screen.width && s.y >= 0 && s.y <= Screen.height;
     }
 
     /// <summary>End of a volley. Nothing waits on it here.</summary>

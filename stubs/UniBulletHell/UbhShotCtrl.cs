@@ -15,13 +15,21 @@ public class UbhShotCtrl : UbhMonoBehaviour
 
     public List<ShotInfo> _ShotList = new List<ShotInfo>();
     Coroutine shotRoutine;
+    bool started;
 
     /// <summary>(Re)starts firing from the top of _ShotList. The first shot goes on the next frame, so
-    /// calling ReStart twice in one frame fires once. Stops for good when the object is deactivated.</summary>
+    /// calling ReStart twice in one frame fires once. Stops while the object is deactivated (a pause
+    /// deactivates the pool) and starts again from the top when it is switched on again.</summary>
     public void ReStart()
     {
         StopCoroutine(shotRoutine);
+        started = true;
         shotRoutine = gameObject.activeInHierarchy ? StartCoroutine(ShotRoutine()) : null;
+    }
+
+    void OnEnable()
+    {
+        if (started) shotRoutine = StartCoroutine(ShotRoutine());
     }
 
     IEnumerator ShotRoutine()
