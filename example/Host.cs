@@ -161,12 +161,21 @@ public class Host
                 case Toggle x: s.Append(" toggle=" + (x.isOn ? "on" : "off")); break;
                 case InputField x: s.Append(" input=\"" + x.text + "\""); break;
                 case Button x: if (!x.interactable || !x.enabled) s.Append(" button(disabled)"); break;
+                case Animator x: if (!x.enabled && !InUI(t)) s.Append(" animator=off"); break;
+                case AudioSource x: if (x.lastOneShot != null) s.Append(" sound=" + x.lastOneShot.name); break;
             }
+        if (!InUI(t) && (t.position.x != 0 || t.position.y != 0))
+            s.Append(" at=(" + Format(t.position.x) + "," + Format(t.position.y) + ")");
+        int rot = (int)Math.Round(t.eulerAngles.z) % 360;
+        if (!InUI(t) && rot != 0) s.Append(" rot=" + rot);
         if (!go.activeSelf && !all && t.childCount > 0) s.Append(" ...");
         output.WriteLine(s);
         if (go.activeSelf || all)
             foreach (Transform c in t) Show(c, depth + 1, all);
     }
+
+    /// <summary>Whether the object is part of a UI (under a RectTransform), whose place the texts and images tell.</summary>
+    static bool InUI(Transform t) => t != null && (t is RectTransform || InUI(t.parent));
 
     static string Tint(Color c) => c == Color.white ? "" : string.Format(CultureInfo.InvariantCulture, " color=({0:0.##},{1:0.##},{2:0.##})", c.r, c.g, c.b);
 }
