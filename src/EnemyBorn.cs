@@ -525,10 +525,10 @@ public class EnemyBorn
                     if (LoadingManager.GetInst() != null)
                     {
                         // Fort health grows by 400 per scene ID and is then multiplied by
-                        // difficulty. For example, ID 2 at diffcultInt 3 gives (600 + 800) * 3 =
-                        // 4200.
+                        // difficulty + 1, as other enemies' is. For example, ID 2 at diffcultInt 2
+                        // gives (600 + 800) * 3 = 4200.
                         enemy.GetComponent<Enemy>()._mMaxBlood = (600 + LoadingManager.GetInst().sceneConfig.ID * 400)  //血量增强
-                            * LoadingManager.GetInst().diffcultInt;     //缩放
+                            * (LoadingManager.GetInst().diffcultInt + 1);     //缩放
                     }
                     else
                     {
