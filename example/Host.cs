@@ -147,6 +147,7 @@ public class Host
     {
         var go = t.gameObject;
         var s = new System.Text.StringBuilder(new string(' ', depth * 2) + go.name);
+        bool ui = InUI(t);
         if (!go.activeSelf) s.Append(" (off)");
         foreach (var c in go.GetComponents<Component>())
             switch (c)
@@ -161,13 +162,12 @@ public class Host
                 case Toggle x: s.Append(" toggle=" + (x.isOn ? "on" : "off")); break;
                 case InputField x: s.Append(" input=\"" + x.text + "\""); break;
                 case Button x: if (!x.interactable || !x.enabled) s.Append(" button(disabled)"); break;
-                case Animator x: if (!x.enabled && !InUI(t)) s.Append(" animator=off"); break;
+                case Animator x: if (!x.enabled && !ui) s.Append(" animator=off"); break;
                 case AudioSource x: if (x.lastOneShot != null) s.Append(" sound=" + x.lastOneShot.name); break;
             }
-        if (!InUI(t) && (t.position.x != 0 || t.position.y != 0))
-            s.Append(" at=(" + Format(t.position.x) + "," + Format(t.position.y) + ")");
         int rot = (int)Math.Round(t.eulerAngles.z) % 360;
-        if (!InUI(t) && rot != 0) s.Append(" rot=" + rot);
+        if (!ui && (t.position.x != 0 || t.position.y != 0)) s.Append(" at=(" + Format(t.position.x) + "," + Format(t.position.y) + ")");
+        if (!ui && rot != 0) s.Append(" rot=" + rot);
         if (!go.activeSelf && !all && t.childCount > 0) s.Append(" ...");
         output.WriteLine(s);
         if (go.activeSelf || all)

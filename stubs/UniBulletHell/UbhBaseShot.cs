@@ -57,10 +57,10 @@ public abstract class UbhBaseShot : UbhMonoBehaviour
     protected void AutoReleaseBulletGameObject(GameObject goBullet)
     {
         if (goBullet == null || !goBullet.activeInHierarchy) return;
-        if (goBullet.GetComponent(BulletType) is MonoBehaviour host) host.StartCoroutine(ReleaseWhenFar(goBullet));
+        if (goBullet.GetComponent(BulletType) is MonoBehaviour host) host.StartCoroutine(ReleaseOutOfView(goBullet));
     }
 
-    IEnumerator ReleaseWhenFar(GameObject goBullet)
+    IEnumerator ReleaseOutOfView(GameObject goBullet)
     {
         while (InView(goBullet.transform.position)) yield return null;
         if (this == null) Destroy(goBullet); else goBullet.SetActive(false);
