@@ -36,8 +36,8 @@ public class EditTests
         Assert.Equal("Groups (off)", game.Show("Canvas/Edit/Groups"));
         Assert.Equal("Info (off)", game.Show("Canvas/Edit/Info"));
         game.Do("call EditUI.Max");
-        Assert.Equal("G5", game.Show("Hero/G5"));
-        Assert.Equal("G0 (off)", game.Show("Hero/G0"));
+        Assert.Equal("G5 at=(0,-12)", game.Show("Hero/G5"));
+        Assert.Equal("G0 (off) at=(0,-12)", game.Show("Hero/G0"));
     }
 
     [Fact]

@@ -9,6 +9,9 @@ namespace UnityEngine
 {
     public class Object
     {
+        static int lastId;
+        /// <summary>Creation order: hash codes and the order of trigger messages follow it, so every run plays out alike.</summary>
+        internal readonly int id = ++lastId;
         string _name = "";
         internal bool destroyed;
         public virtual string name { get => _name; set => _name = value; }
@@ -23,7 +26,7 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object o) => o is Object u ? this == u : o == null && destroyed;
-        public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
+        public override int GetHashCode() => id;
         public override string ToString() => name;
 
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Instantiate(original, null, false, null);

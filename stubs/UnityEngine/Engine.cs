@@ -21,7 +21,7 @@ namespace UnityEngine
         static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
         internal static readonly List<Func<bool>> tickers = new List<Func<bool>>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+        static readonly List<(Collider2D, Collider2D)> touching = new List<(Collider2D, Collider2D)>();
         static string pendingScene;
         static AsyncOperation pendingOperation;
         public static string SceneName { get; private set; }
@@ -351,7 +351,7 @@ namespace UnityEngine
         {
             var cols = components.OfType<Collider2D>().Where(c => c.live && !c.destroyed)
                 .Select(c => (c, b: c.WorldBounds())).OrderBy(p => p.b.min.x).ToList();
-            var now = new HashSet<(Collider2D, Collider2D)>();
+            var now = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count && cols[j].b.min.x <= cols[i].b.max.x; j++)
                 {
@@ -360,19 +360,21 @@ namespace UnityEngine
                     var pair = Order(cols[i].c, cols[j].c);
                     now.Add(pair);
                 }
+            var before = new HashSet<(Collider2D, Collider2D)>(touching);
             foreach (var pair in now)
             {
-                string msg = touching.Contains(pair) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
+                string msg = before.Contains(pair) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
                 Contact(pair, msg);
             }
-            foreach (var pair in touching.Where(p => !now.Contains(p)).ToList())
+            var nowSet = new HashSet<(Collider2D, Collider2D)>(now);
+            foreach (var pair in touching.Where(p => !nowSet.Contains(p)).ToList())
                 if (!pair.Item1.destroyed && !pair.Item2.destroyed) Contact(pair, "OnTriggerExit2D");
             touching.Clear();
-            touching.UnionWith(now);
+            touching.AddRange(now);
         }
 
         static (Collider2D, Collider2D) Order(Collider2D a, Collider2D b) =>
-            a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a);
+            a.id < b.id ? (a, b) : (b, a);
 
         static void Contact((Collider2D a, Collider2D b) pair, string msg)
         {
