@@ -216,8 +216,6 @@ namespace UnityEngine
 
         internal static IEnumerable<Component> FindObjectsOfType(Type type)
         {
-            if (type == typeof(GameObject))
-                return objects.Where(o => !o.destroyed && o.activeInHierarchy).Select(o => (Component)o.transform);
             return components.Where(c => type.IsInstanceOfType(c) && !c.destroyed && c.gameObject.activeInHierarchy);
         }
 
