@@ -54,6 +54,16 @@ public class Host
                     Input.Tap(xy.Length > 1 ? xy[0] : Screen.width / 2f, xy.Length > 1 ? xy[1] : Screen.height / 2f);
                     Engine.Frame();
                     break;
+                case "drag":
+                    var d = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(float.Parse).ToArray();
+                    for (int i = 0; i <= d[4]; i++)
+                    {
+                        Input.Hold(d[0] + (d[2] - d[0]) * i / d[4], d[1] + (d[3] - d[1]) * i / d[4]);
+                        Engine.Frame();
+                    }
+                    Input.Lift();
+                    Engine.Frame();
+                    break;
                 case "call": Call(rest); Engine.Frame(); break;
                 case "press": Press(rest); Engine.Frame(); break;
                 case "type": Type(rest); Engine.Frame(); break;

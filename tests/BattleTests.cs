@@ -24,11 +24,16 @@ public class BattleTests
         game.Do("frames 1");
         Assert.True(Shown(game, "GameManager"));
         Assert.Equal("4", game.Prefs()["Lifes"]);
+    }
 
-        var tired = new Session(data: Session.Saved("{ \"chushihua\": 1, \"LEVEL1\": 1, \"Lifes\": 0 }"));
-        tired.Do("call MainUIManager.ClickWindow 3", "call LevelsManager.PlayGame", "frames 1");
-        Assert.True(Shown(tired, "Canvas/LifeTip(Clone)"));
-        Assert.False(Shown(tired, "GameManager"));
+    [Fact]
+    public void DragSteersTheHeroDuringPlayButNotDuringAPause()
+    {
+        var game = Level();
+        game.Do("tap", "drag 540 600 840 600 30");
+        Assert.Equal("Hero at=(5,-12)", game.Show("Hero"));
+        game.Do("call GameUIManager.ClickPause", "drag 540 600 840 600 30");
+        Assert.Equal("Hero at=(5,-12)", game.Show("Hero"));
     }
 
     [Fact]

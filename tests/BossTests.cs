@@ -126,8 +126,9 @@ public class BossTests
         var cloud = At(game.Show("PoolPool/Cloud001"));
         game.Do("frames 30");
         Assert.True(At(game.Show("PoolPool/Cloud001")).y < cloud.y);
-        Assert.Equal("Hero at=(0,-12)", game.Show("Hero"));
-        Assert.Equal("CameraRig", game.Show("CameraRig"));
+        game.Do("drag 540 600 240 600 30");
+        Assert.Equal("Hero at=(-5,-12)", game.Show("Hero"));
+        Assert.Equal("CameraRig at=(-0.5,0)", game.Show("CameraRig"));
 
         game.Do("call GameUIManager.ClickPause");
         Assert.Equal("Background animator=off", game.Show("Background"));

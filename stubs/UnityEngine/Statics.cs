@@ -25,21 +25,28 @@ namespace UnityEngine
         public static int width = 1080, height = 1920;
     }
 
-    /// <summary>The host sets the mouse position and taps; GetMouseButtonDown(0) is true for the one frame after a tap.</summary>
+    /// <summary>The host sets the mouse position, taps and holds the finger; GetMouseButtonDown(0) is true for
+    /// the one frame after a tap or a finger going down, GetMouseButton(0) while the finger is held.</summary>
     public static class Input
     {
-        static bool tapQueued, down;
+        static bool tapQueued, down, held;
         public static Vector3 mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f);
         public static void Tap(float x, float y)
         {
             mousePosition = new Vector3(x, y);
             tapQueued = true;
         }
+        /// <summary>Puts the finger down at (x, y), or moves it there while it is held; Lift raises it.</summary>
+        public static void Hold(float x, float y)
+        {
+            mousePosition = new Vector3(x, y);
+            tapQueued |= !held;
+            held = true;
+        }
+        public static void Lift() => held = false;
         internal static void BeginFrame() { down = tapQueued; tapQueued = false; }
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
-        public static bool GetMouseButton(int button) => button == 0 && down;
-        public static bool GetMouseButtonUp(int button) => false;
-        public static int touchCount => down ? 1 : 0;
+        public static bool GetMouseButton(int button) => button == 0 && (down || held);
     }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
