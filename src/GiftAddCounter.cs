@@ -108,6 +108,8 @@ public class GiftAddCounter : MonoBehaviour
         if (!IsOneDay(today, getGiftday))
         {
             getGiftCount = 5;
+            // A new day also clears the taken flag, read into isGift below, as RestoreGift does.
+            PlayerPrefs.SetInt(UserInfo.ISGIFT, 0);
         }
         else
         {

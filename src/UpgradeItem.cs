@@ -62,6 +62,11 @@ public class UpgradeItem : MonoBehaviour
                 upgradeButton.interactable = false;
                 developRed = (GameObject)GameObject.Instantiate(Resources.Load("developRed"));
                 developRed.transform.SetParent(transform, false);
+                // At a block boundary the marker moves back to the first bar, as in ClickUpgrade.
+                if (chang == 10)
+                {
+                    chang = 0;
+                }
                 developRed.transform.position = elementsTrans.GetChild(chang).position;
                 developText.text = GetLanguage.GetInst() .SetLanguage(GetLanguage.LanguageTextEnum.developing);
                 timeUpObj.SetActive(true);

@@ -23,6 +23,16 @@ public class DailyTests
     }
 
     [Fact]
+    public void AFullStreakStartsAgainOnlyOnTheNextDay()
+    {
+        var game = Returning("\"MYCOIN\": 0, \"ContinueSignNum\": 7, \"ContinueSignData\": \"" + DateTime.Now + "\"");
+        game.Do("call MainUIManager.ClickWindow Canvas/SignContinueWindow");
+        game.Do("press Canvas/SignContinueWindow/Items/Day1");
+        Assert.Equal("Claimable (off) sprite=claimable", game.Show("Canvas/SignContinueWindow/Items/Day1/Claimable"));
+        Assert.Equal("Coin text=\"0\"", game.Show("Canvas/Top/Coin"));
+    }
+
+    [Fact]
     public void WithoutTheTimeServerSignInStaysShut()
     {
         Environment.SetEnvironmentVariable("UNITY_WWW_HOSTS", "www.hko.gov.hk=127.0.0.1:9");
@@ -87,6 +97,15 @@ public class DailyTests
         Assert.Equal("WatchADTip(Clone)", game.Show("Canvas/WatchADTip(Clone)"));
         game.Do("call WatchADTip.ClickCloseWindow", "frames 18000");
         Assert.Equal("Count text=\"1/5\"", game.Show("Canvas/MainWindow/Gift/Count"));
+    }
+
+    [Fact]
+    public void ANewDayRefillsTheGiftsAndFreesTheButton()
+    {
+        var game = new Session(data: Session.Saved("{\"chushihua\": 1, \"LANGUAGE\": \"ENGLISH\", \"MYCOIN\": 0, \"GETGIFTCOUNT\": 4, \"ISGIFT\": 1, \"GIFTDATA\": \""
+            + DateTime.Now.AddDays(-1) + "\"}"));
+        Assert.Equal("Count text=\"5/5\"", game.Show("Canvas/MainWindow/Gift/Count"));
+        Assert.Equal("Gift", game.Show("Canvas/MainWindow/Gift"));
     }
 
     [Fact]

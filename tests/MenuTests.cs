@@ -47,6 +47,17 @@ public class MenuTests
     }
 
     [Fact]
+    public void AnUpgradeToABlockBoundaryIsRestoredAfterARestart()
+    {
+        var game = Returning("\"MYDIAMOND\": 10, \"1SKILL\": 9, \"1SKILL10\": 1, \"SKILLTimer\": 500");
+        game.Do("call MainUIManager.ClickWindow 2");
+        Assert.Equal("DevelopText text=\"Upgrading\"", game.Show("Canvas/UpgradeWindow/SKILL/DevelopText"));
+        Assert.Equal("Text text=\"X10\"", game.Show("Canvas/UpgradeWindow/SKILL/TimeUp/Text"));
+        game.Do("press Canvas/UpgradeWindow/SKILL/TimeUp");
+        Assert.Equal("10", game.Prefs()["1SKILL"]);
+    }
+
+    [Fact]
     public void ShortageTipShowsTheMissingAmountAndLeadsToTheStore()
     {
         var game = Returning("\"MYCOIN\": 40");
@@ -105,11 +116,13 @@ public class MenuTests
         Assert.Equal("Star1 sprite=activeStar", game.Show("Canvas/LevelWindow/Info/Missions/Stars/Star1"));
         Assert.Equal("Star2 sprite=unActiveStar", game.Show("Canvas/LevelWindow/Info/Missions/Stars/Star2"));
         Assert.Equal("D1", game.Show("Canvas/LevelWindow/Info/Diffcult/D1"));
+        Assert.Equal("Play", game.Show("Canvas/LevelWindow/Info/Missions/Play"));
         game.Do("call LevelsManager.ClickArrow false");
         Assert.Equal("D1 (off)", game.Show("Canvas/LevelWindow/Info/Diffcult/D1"));
         Assert.Equal("Star2 sprite=activeStar", game.Show("Canvas/LevelWindow/Info/Missions/Stars/Star2"));
         game.Do("press Canvas/LevelWindow/Content/Levels/Page1/3");
         Assert.Equal("Lock", game.Show("Canvas/LevelWindow/Info/Lock"));
+        Assert.Equal("Missions (off)", game.Show("Canvas/LevelWindow/Info/Missions"));
         Assert.Equal("NeedStar text=\"Need 4 stars to unlock\"", game.Show("Canvas/LevelWindow/Info/Lock/NeedStar"));
         game.Do("call LevelsManager.ScrollRectChange 1,0", "call LevelsManager.LevelUp");
         Assert.Equal("Chapter text=\"Chapter 2\"", game.Show("Canvas/LevelWindow/Chapter"));
