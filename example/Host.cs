@@ -141,8 +141,14 @@ public class Host
     void Type(string rest)
     {
         string[] w = rest.Split(' ', 2);
-        var f = Path(w[0]).GetComponent<InputField>() ?? throw new ArgumentException("no InputField at " + w[0]);
         string text = w.Length > 1 ? w[1] : "";
+        if (Path(w[0]).GetComponent<Dropdown>() is Dropdown d)
+        {
+            int i = d.options.FindIndex(o => o.text == text);
+            d.value = i >= 0 ? i : throw new ArgumentException("no option " + text + " at " + w[0]);
+            return;
+        }
+        var f = Path(w[0]).GetComponent<InputField>() ?? throw new ArgumentException("no InputField or Dropdown at " + w[0]);
         f.text = text;
         f.onEndEdit.Invoke(text);
     }
@@ -171,6 +177,7 @@ public class Host
                 case Slider x: s.Append(" slider=" + Format(x.value)); break;
                 case Toggle x: s.Append(" toggle=" + (x.isOn ? "on" : "off")); break;
                 case InputField x: s.Append(" input=\"" + x.text + "\""); break;
+                case Dropdown x: s.Append(" dropdown=" + x.options[x.value].text); break;
                 case Button x: if (!x.interactable || !x.enabled) s.Append(" button(disabled)"); break;
                 case Animator x: if (!x.enabled && !ui) s.Append(" animator=off"); break;
                 case AudioSource x: if (x.lastOneShot != null) s.Append(" sound=" + x.lastOneShot.name); break;

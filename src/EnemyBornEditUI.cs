@@ -55,7 +55,7 @@ public class EnemyBornEditUI : MonoBehaviour
 
     void Start()
     {
-        // SetInit runs before the GameObject.Find calls, and it needs enemyBorn to be set first.
+        // SetInit runs before the pickers are found below, and it needs enemyBorn to be set first.
         SetInit();
 
         // The pickers are found by name under BornInfo, hidden or not.

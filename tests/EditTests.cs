@@ -51,6 +51,8 @@ public class EditTests
         Assert.Equal("EnemyImages (off)", game.Show("Canvas/Edit/EnemyImages"));
         game.Do("call EditUI.Play", "frames 1");
         Assert.Contains("m1_01001", Pool(game));
+        game.Do("type " + Row + "/enemyTypeDropDown MEDIUM", "call EnemyBornEditUI.SetEnemyType", "press Canvas/Edit/Groups/Buttons/Line_a1");
+        Assert.Equal("enemyTypeDropDown dropdown=MEDIUM", game.Show(Row + "/enemyTypeDropDown"));
         game.Do("press Canvas/Edit/Groups/Buttons/Column_a2", "frames 1", "call EnemyBornEditUI.ClickChangeEnemyButton");
         Assert.Equal("EnemyImages", game.Show("Canvas/Edit/EnemyImages"));
     }
