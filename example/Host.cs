@@ -38,7 +38,7 @@ public class Host
         Engine.Frame();
     }
 
-    /// <summary>Runs one command and returns what it printed.</summary>
+    /// <summary>Runs one command; what it prints goes to the output.</summary>
     public void Do(string line)
     {
         string[] w = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
@@ -103,7 +103,9 @@ public class Host
             ?? throw new ArgumentException("no type " + typeName);
         var target = (at.Length > 1 ? Path(at[1]).GetComponent(type) : UnityEngine.Object.FindObjectOfType(type))
             ?? throw new ArgumentException("no active " + typeName);
-        var ms = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+        if (type == typeof(CompleteProject.Purchaser) && method == "BuyCoinSuccess")
+            throw new ArgumentException("Purchaser.BuyCoinSuccess runs only on a completed payment, and no payment is made here");
+        var ms = type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
             .Where(x => x.Name == method && x.GetParameters().Count(p => !p.IsOptional) <= args.Length && x.GetParameters().Length >= args.Length)
             .OrderBy(x => x.GetParameters().Length).ToList();
         foreach (var m in ms)
@@ -114,7 +116,7 @@ public class Host
             m.Invoke(target, values);
             return;
         }
-        throw new ArgumentException("no method " + method + " taking " + args.Length + " arguments");
+        throw new ArgumentException("no public method " + method + " taking " + args.Length + " arguments");
     }
 
     static object Convert(string s, System.Type t)

@@ -481,11 +481,7 @@ public class AdsTest : GameInst<AdsTest>
         }
         else if (curADS == ADS.SUMMARY)
         {
-            UserInfo.GetInst().myCoin += GameInst<GameUIManager>.GetInst().coinCount;
-            GetCoinTip getCoinTip = DataInst<UIManagerData>.Inst.OpenUI("GetCoinTip").GetComponent<GetCoinTip>();
-            getCoinTip.coinCount = GameInst<GameUIManager>.GetInst().coinCount;
-            getCoinTip.getCoinCount.text = GameInst<GameUIManager>.GetInst().coinCount.ToString();
-            Destroy(GameInst<Summary>.GetInst().doubleButton);
+            HandleSummaryResult(ShowResult.Finished);
         }
 
         Debug.Log(ret);

@@ -86,7 +86,8 @@ public class MenuTests
         game.Do("press Canvas/Store(Clone)/LifeWindow/Row(Clone)");
         Assert.Equal("Need text=\"20\"", game.Show("Canvas/NoDiamondTip(Clone)/Need"));
         Assert.Equal("Diamond text=\"0\"", game.Show("Canvas/Top/Diamond"));
-        game.Do("press Canvas/Store(Clone)/DiamondWindow/Row", "call Purchaser.BuyCoinSuccess 1");
+        game.Do("press Canvas/Store(Clone)/DiamondWindow/Row");
+        game.Paid(1);
         Assert.Equal("Diamond text=\"10\"", game.Show("Canvas/Top/Diamond"));
         Assert.Equal("Need text=\"10\"", game.Show("Canvas/NoDiamondTip(Clone)/Need"));
         Assert.Equal("Count text=\"10\"", game.Show("Canvas/GetDiamondTip(Clone)/Count"));

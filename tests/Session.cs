@@ -17,6 +17,7 @@ public sealed class Session
         }
     }
 
+    readonly Context context = new Context();
     readonly object host;
     readonly MethodInfo run;
     readonly StringWriter output = new StringWriter();
@@ -28,7 +29,7 @@ public sealed class Session
     {
         Data = data ?? Directory.CreateTempSubdirectory("game-test").FullName;
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Data);
-        var asm = new Context().LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
+        var asm = context.LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
         var type = asm.GetType("Host");
         host = Activator.CreateInstance(type, output);
         run = type.GetMethod("Do");
@@ -49,6 +50,16 @@ public sealed class Session
         int mark = output.GetStringBuilder().Length;
         foreach (var c in commands) run.Invoke(host, new object[] { c });
         return output.ToString().Substring(mark);
+    }
+
+    /// <summary>What the payment SDK does on a completed payment of store row ID, which the host never grants; then one frame.</summary>
+    public void Paid(int id)
+    {
+        Type Of(string asm, string name) => context.Assemblies.First(a => a.GetName().Name == asm).GetType(name);
+        var purchaser = Of("Stubs", "UnityEngine.Object").GetMethod("FindObjectOfType", new[] { typeof(Type) })
+            .Invoke(null, new object[] { Of("Game", "CompleteProject.Purchaser") });
+        purchaser.GetType().GetMethod("BuyCoinSuccess").Invoke(purchaser, new object[] { id });
+        Do("frames 1");
     }
 
     /// <summary>The line that "show" prints for the object at path.</summary>
