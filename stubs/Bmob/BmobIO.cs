@@ -1,6 +1,5 @@
 // Cloud table service replacement (small working replacement): cn.bmob.io, the table row base class, the
 // field reader and writer the rows use, the Bmob number/boolean boxes and the query options.
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text.Json;
@@ -66,10 +65,6 @@ namespace cn.bmob.io
             switch (Value(key))
             {
                 case long l: return new BmobInt((int)l);
-                case double d: return new BmobInt((int)Math.Round(d));
-                case bool b: return new BmobInt(b ? 1 : 0);
-                case string s when double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out double p):
-                    return new BmobInt((int)Math.Round(p));
                 default: return null;
             }
         }
@@ -79,9 +74,6 @@ namespace cn.bmob.io
             switch (Value(key))
             {
                 case bool b: return new BmobBoolean(b);
-                case long l: return new BmobBoolean(l != 0);
-                case double d: return new BmobBoolean(d != 0);
-                case string s when bool.TryParse(s.Trim(), out bool p): return new BmobBoolean(p);
                 default: return null;
             }
         }
@@ -100,10 +92,6 @@ namespace cn.bmob.io
                 case BmobInt i: fields[key] = (long)i.Get(); return;
                 case BmobBoolean b: fields[key] = b.Get(); return;
                 case string s: fields[key] = s; return;
-                case bool b: fields[key] = b; return;
-                case int or long or short or byte: fields[key] = Convert.ToInt64(value); return;
-                case float or double or decimal: fields[key] = Convert.ToDouble(value, CultureInfo.InvariantCulture); return;
-                default: fields[key] = value.ToString(); return;
             }
         }
     }
@@ -132,14 +120,12 @@ namespace cn.bmob.io
     public class BmobQuery
     {
         internal string orderField;
-        internal bool orderDescending;
         internal int limit = -1;
         internal string[] keys;
 
         public BmobQuery OrderByDescending(string field)
         {
             orderField = field;
-            orderDescending = true;
             return this;
         }
 

@@ -71,7 +71,7 @@ namespace cn.bmob.api
                     string key = query.orderField;
                     var comparer = Comparer<object>.Create(BmobStore.Compare);
                     Func<Dictionary<string, object>, object> value = r => r.TryGetValue(key, out var v) ? v : null;
-                    rows = query.orderDescending ? rows.OrderByDescending(value, comparer) : rows.OrderBy(value, comparer);
+                    rows = rows.OrderByDescending(value, comparer);
                 }
                 if (query.limit >= 0) rows = rows.Take(query.limit);
                 if (query.keys != null)

@@ -1,6 +1,5 @@
 // DOTween replacement (small working replacement): the tweens the scripts start, DOMove(...).OnComplete(...)
 // and DOPlay(), advanced each frame by the engine's own loop (default ease OutQuad, as DOTween's).
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace DG.Tweening
@@ -9,10 +8,8 @@ namespace DG.Tweening
 
     public class Tween
     {
-        internal Object target;
         internal TweenCallback onComplete;
         internal float duration, elapsed;
-        internal bool playing = true, killed;
     }
 
     public class Tweener : Tween
@@ -23,8 +20,7 @@ namespace DG.Tweening
 
         internal bool Step()
         {
-            if (killed || transform == null) return false;
-            if (!playing) return true;
+            if (transform == null) return false;
             if (!started) { started = true; from = transform.position; } // DOTween takes the start value when the tween starts
             elapsed += Time.deltaTime;
             float t = duration <= 0 ? 1 : Mathf.Clamp01(elapsed / duration);
@@ -35,28 +31,19 @@ namespace DG.Tweening
         }
     }
 
-    public static class DOTween
-    {
-        internal static readonly List<Tweener> tweens = new List<Tweener>();
-    }
-
     public static class ShortcutExtensions
     {
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
-            var tw = new Tweener { target = target, transform = target, to = endValue, duration = duration };
-            DOTween.tweens.Add(tw);
-            Engine.tickers.Add(() => { bool more = tw.Step(); if (!more) DOTween.tweens.Remove(tw); return more; });
+            var tw = new Tweener { transform = target, to = endValue, duration = duration };
+            Engine.tickers.Add(tw.Step);
             return tw;
         }
 
-        /// <summary>Plays the paused tweens of this target; returns how many.</summary>
+        /// <summary>Plays the paused tweens of this target; returns how many. No tween is paused here, so none.</summary>
         public static int DOPlay(this Component target)
         {
-            int n = 0;
-            foreach (var tw in DOTween.tweens)
-                if ((tw.target == target || tw.target == target.transform) && !tw.playing) { tw.playing = true; n++; }
-            return n;
+            return 0;
         }
     }
 

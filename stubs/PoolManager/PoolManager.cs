@@ -59,8 +59,6 @@ namespace PathologicalGames
         public readonly Dictionary<string, PrefabPool> prefabPools = new Dictionary<string, PrefabPool>();
         readonly List<PrefabPool> pools = new List<PrefabPool>();
 
-        public Transform group => transform;
-
         public PrefabPool CreatePrefabPool(PrefabPool prefabPool)
         {
             pools.Add(prefabPool);
@@ -104,7 +102,7 @@ namespace PathologicalGames
                 inst.name = prefab.name + (pp.spawned.Count + pp.despawned.Count + 1).ToString("000");
                 inst.gameObject.SetActive(false);
             }
-            inst.SetParent(group, true);
+            inst.SetParent(transform, true);
             inst.position = pos;
             inst.rotation = rot;
             pp.spawned.Add(inst);

@@ -7,15 +7,13 @@ using System.Linq;
 namespace UnityEngine
 {
     public class Sprite : Object { }
-    public class AudioClip : Object { public float length; }
-    public class Texture : Object { }
+    public class AudioClip : Object { }
     public class TextAsset : Object
     {
         readonly string _text;
         public TextAsset() : this("") { }
         public TextAsset(string text) { _text = text; }
         public string text => _text;
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(_text);
     }
     public class Material : Object
     {
@@ -26,7 +24,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
         public static Camera main => Engine.FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.live && c.CompareTag("MainCamera"));
         float Aspect => (float)Screen.width / Screen.height;
@@ -46,7 +43,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material material = new Material();
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
@@ -61,7 +57,7 @@ namespace UnityEngine
         public void SetPosition(int index, Vector3 p) => positions[index] = p;
     }
 
-    /// <summary>Records SetTrigger/SetBool/Play. Its animation events (from the prefab or scene file) are
+    /// <summary>Records SetTrigger. Its animation events (from the prefab or scene file) are
     /// counted from when it is enabled on an active object; each calls that method on the object's scripts.</summary>
     public class Animator : Behaviour
     {
@@ -72,12 +68,6 @@ namespace UnityEngine
         [NonSerialized] int fired;
 
         public void SetTrigger(string name) => calls.Add("SetTrigger " + name);
-        public void ResetTrigger(string name) => calls.Add("ResetTrigger " + name);
-        public void SetBool(string name, bool value) => calls.Add("SetBool " + name + " " + value);
-        public void SetInteger(string name, int value) => calls.Add("SetInteger " + name + " " + value);
-        public void SetFloat(string name, float value) => calls.Add("SetFloat " + name + " " + value);
-        public void Play(string state) => calls.Add("Play " + state);
-        public void Play(string state, int layer, float time) => Play(state);
 
         internal override void OnLive() { since = 0; fired = 0; }
         internal void Tick()
@@ -93,30 +83,19 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1, pitch = 1;
-        public bool loop, mute, playOnAwake = true;
+        public bool loop;
         public bool isPlaying;
         public AudioClip lastOneShot;
         public float lastOneShotVolume;
         public void Play() => isPlaying = clip != null;
         public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
-        public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1);
         public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; lastOneShotVolume = volumeScale; }
-    }
-
-    public class Rigidbody2D : Component
-    {
-        public Vector2 velocity;
-        public float gravityScale = 1;
-        public bool isKinematic;
     }
 
     public abstract class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger = true;
         internal abstract Bounds WorldBounds();
-        public Bounds bounds => WorldBounds();
     }
     public class BoxCollider2D : Collider2D
     {
@@ -131,7 +110,7 @@ namespace UnityEngine
         }
     }
     public class PolygonCollider2D : BoxCollider2D { }
-    public class BoxCollider : Behaviour { public Vector3 center, size = Vector3.one; }
+    public class BoxCollider : Behaviour { }
 
     public class CircleCollider2D : Collider2D
     {
@@ -174,8 +153,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1 : 0;
-        public bool allowSceneActivation = true;
         public event Action<AsyncOperation> completed;
         internal void Complete() => completed?.Invoke(this);
     }

@@ -24,7 +24,6 @@ namespace UnityEngine
             return an || bn ? an && bn : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object o) => o is Object u ? this == u : o == null && destroyed;
         public override int GetHashCode() => id;
         public override string ToString() => name;
@@ -34,11 +33,8 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Cloner.Instantiate(original, parent, worldPositionStays, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Instantiate(original, null, false, (position, rotation));
         public static Object Instantiate(Object original) => Cloner.Instantiate(original, null, false, null);
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Instantiate(original, parent, false, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Instantiate(original, null, false, (position, rotation));
 
         public static void Destroy(Object obj) => Engine.Destroy(obj, 0);
-        public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target)
         {
@@ -46,8 +42,6 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.persistent = true;
         }
         public static Object FindObjectOfType(Type type) => Engine.FindObjectsOfType(type).FirstOrDefault();
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object[] FindObjectsOfType(Type type) => Engine.FindObjectsOfType(type).ToArray();
     }
 
     public sealed class GameObject : Object
@@ -60,7 +54,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false, true) { }
         internal GameObject(string name, bool rect, bool inScene)
         {
@@ -86,7 +79,6 @@ namespace UnityEngine
             if (value) Engine.Activate(this); else Engine.Deactivate(this);
         }
 
-        public bool CompareTag(string t) => tag == t;
         internal void AddRaw(Component c)
         {
             c.gameObject = this;
@@ -108,7 +100,6 @@ namespace UnityEngine
         }
         public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
         public T[] GetComponents<T>() => components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -118,10 +109,6 @@ namespace UnityEngine
                 if (includeInactive || go.activeInHierarchy) list.AddRange(go.GetComponents<T>());
             return list.ToArray();
         }
-        public void SendMessage(string method) => Engine.SendToObject(this, method, null);
-        public void SendMessage(string method, object value) => Engine.SendToObject(this, method, value);
-
-        public static GameObject Find(string name) => Engine.Find(name);
     }
 
     public class Component : Object
@@ -130,14 +117,10 @@ namespace UnityEngine
         public GameObject gameObject { get => _gameObject; internal set => _gameObject = value; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public bool CompareTag(string t) => gameObject.tag == t;
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public void SendMessage(string method) => gameObject.SendMessage(method);
     }
 
     public class Behaviour : Component
@@ -155,7 +138,6 @@ namespace UnityEngine
                 if (value) Engine.Wake(this); else Engine.Sleep(this);
             }
         }
-        public bool isActiveAndEnabled => live;
         internal virtual void OnLive() { }
     }
 
@@ -214,7 +196,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
         public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p) => rotation * Vector3.Scale(lossyScale, p) + position;
@@ -223,16 +204,13 @@ namespace UnityEngine
             Vector3 s = lossyScale, l = Quaternion.Inverse(rotation) * (p - position);
             return new Vector3(s.x == 0 ? 0 : l.x / s.x, s.y == 0 ? 0 : l.y / s.y, s.z == 0 ? 0 : l.z / s.z);
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
         public void Translate(Vector3 t, Space relativeTo = Space.Self) => position += relativeTo == Space.Self ? rotation * t : t;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
         public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
         {
             Quaternion q = Quaternion.Euler(eulers);
             if (relativeTo == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
         }
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -268,7 +246,6 @@ namespace UnityEngine
         }
         public void SetAsFirstSibling() => SetSiblingIndex(0);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public int GetSiblingIndex() => _parent == null ? 0 : _parent.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if (_parent == null) return;
@@ -282,7 +259,6 @@ namespace UnityEngine
             foreach (var c in children.ToList())
                 foreach (var g in c.Subtree()) yield return g;
         }
-        internal string Path => _parent == null ? name : _parent.Path + "/" + name;
     }
 
     public class RectTransform : Transform

@@ -24,7 +24,6 @@ namespace UnityEngine
         static readonly List<(Collider2D, Collider2D)> touching = new List<(Collider2D, Collider2D)>();
         static string pendingScene;
         static AsyncOperation pendingOperation;
-        public static string SceneName { get; private set; }
 
         /// <summary>The folder of the scene files (example/Scenes under the project's root).</summary>
         public static string ScenesFolder => Path.Combine(Resources.ProjectRoot, "example", "Scenes");
@@ -64,8 +63,6 @@ namespace UnityEngine
                 if (!t()) tickers.Remove(t);
             foreach (var a in components.OfType<Animator>().ToList())
                 if (a.live && !a.destroyed) a.Tick();
-            foreach (var b in Behaviours().ToList())
-                if (b.live && b.started && !b.destroyed) Send(b, "LateUpdate", null);
             foreach (var d in destroys.Where(d => d.at <= Time.time).ToList())
             {
                 destroys.Remove(d);
@@ -101,7 +98,6 @@ namespace UnityEngine
             }
             foreach (var go in objects.ToList())
                 if (!go.destroyed && go.transform.parent == null && !go.persistent) DestroyNow(go);
-            SceneName = name;
             var roots = Loader.LoadScene(File.ReadAllText(file));
             foreach (var root in roots)
                 if (!root.destroyed && root.activeInHierarchy) Activate(root);
@@ -217,21 +213,6 @@ namespace UnityEngine
         internal static IEnumerable<Component> FindObjectsOfType(Type type)
         {
             return components.Where(c => type.IsInstanceOfType(c) && !c.destroyed && c.gameObject.activeInHierarchy);
-        }
-
-        internal static GameObject Find(string name)
-        {
-            string[] parts = name.Trim('/').Split('/');
-            foreach (var go in objects)
-            {
-                if (go.destroyed || !go.activeInHierarchy) continue;
-                Transform t = go.transform;
-                bool ok = true;
-                for (int i = parts.Length - 1; i >= 0 && ok; i--, t = t?.parent)
-                    ok = t != null && t.name == parts[i];
-                if (ok && (!name.StartsWith("/") || t == null)) return go;
-            }
-            return null;
         }
 
         /// <summary>Finds an object by its path from the top of the scene, active or not.</summary>

@@ -15,7 +15,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static int frameCount { get; private set; }
         public static float deltaTime => Engine.FrameTime * timeScale;
-        public static float unscaledDeltaTime => Engine.FrameTime;
         public static float realtimeSinceStartup => frameCount * Engine.FrameTime;
         internal static void Advance() { time += deltaTime; frameCount++; }
     }
@@ -50,7 +49,6 @@ namespace UnityEngine
     }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, LinuxPlayer }
 
     public static class Application
     {
@@ -60,9 +58,7 @@ namespace UnityEngine
             Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") is string p && p != "" ? p
                 : Path.Combine(Directory.GetCurrentDirectory(), "PersistentData");
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         [Obsolete] public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
-        public static void Quit() { }
     }
 
     /// <summary>Kept in memory; written to PlayerPrefs.json in Application.persistentDataPath on Save() and when the host quits.</summary>
@@ -92,7 +88,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Values[key] = value;
         public static void SetFloat(string key, float value) => Values[key] = value;
         public static void SetString(string key, string value) => Values[key] = value;
-        public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key) => Values.Remove(key);
         public static void DeleteAll() => Values.Clear();
         public static void Save()
@@ -109,7 +104,6 @@ namespace UnityEngine
         public static void Log(object message) => Engine.Log.WriteLine(message);
         public static void LogWarning(object message) => Engine.Log.WriteLine("Warning: " + message);
         public static void LogError(object message) => Engine.Log.WriteLine("Error: " + message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
     }
 
     /// <summary>No device here: the call is written to the log and nothing else happens.</summary>
@@ -119,29 +113,24 @@ namespace UnityEngine
     }
 
     /// <summary>No Android here: a call on a Java class is written to the log and answers nothing.</summary>
-    public class AndroidJavaClass : IDisposable
+    public class AndroidJavaClass
     {
         readonly string className;
         public AndroidJavaClass(string className) { this.className = className; }
         public void CallStatic(string method, params object[] args) =>
             Debug.Log("[Android] " + className + "." + method + "(" + string.Join(", ", args) + ")");
-        public T CallStatic<T>(string method, params object[] args) { CallStatic(method, args); return default; }
-        public void Dispose() { }
     }
 
     /// <summary>Fetches its URL with HttpClient when made. UNITY_WWW_HOSTS ("host=127.0.0.1:port", comma
     /// separated) points a host that the code names at this machine.</summary>
-    public class WWW : IDisposable
+    public class WWW
     {
-        public string url { get; }
         public string text { get; } = "";
         public string error { get; }
         public bool isDone => true;
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
 
         public WWW(string url)
         {
-            this.url = url;
             try
             {
                 var uri = new UriBuilder(url);
@@ -162,7 +151,6 @@ namespace UnityEngine
             }
             catch (Exception ex) { error = ex.GetBaseException().Message; }
         }
-        public void Dispose() { }
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
@@ -192,7 +180,6 @@ namespace UnityEngine.U2D
 {
     public class SpriteAtlas : Object
     {
-        public Sprite GetSprite(string name) => new Sprite { name = name };
     }
 }
 
@@ -201,7 +188,6 @@ namespace UnityEngine
     public class Display
     {
         public static Display main { get; } = new Display();
-        public int systemWidth => Screen.width;
         public int systemHeight => Screen.height;
     }
 }

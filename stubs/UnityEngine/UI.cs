@@ -15,8 +15,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke()
         {
             foreach (var c in calls.ToArray()) c();
@@ -28,8 +26,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke(T0 arg)
         {
             foreach (var c in calls.ToArray()) c(arg);
@@ -44,29 +40,23 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
     }
     public class MaskableGraphic : Graphic { }
 
     public class Text : MaskableGraphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
         public float fillAmount = 1;
-        public Type type;
     }
 
     public class Selectable : Behaviour
     {
         public bool interactable = true;
-        public Graphic targetGraphic;
-        public Image image => targetGraphic as Image ?? GetComponent<Image>();
     }
 
     public class Button : Selectable
@@ -79,7 +69,6 @@ namespace UnityEngine.UI
     {
         public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged = new ToggleEvent();
-        public Graphic graphic;
         bool _isOn = true;
         public bool isOn
         {
@@ -114,8 +103,6 @@ namespace UnityEngine.UI
         public class OnChangeEvent : UnityEvent<string> { }
         public SubmitEvent onEndEdit = new SubmitEvent();
         public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public Text textComponent;
-        public Graphic placeholder;
         string _text = "";
         public string text
         {
@@ -125,7 +112,6 @@ namespace UnityEngine.UI
                 value ??= "";
                 if (_text == value) return;
                 _text = value;
-                if (textComponent != null) textComponent.text = value;
                 onValueChanged.Invoke(value);
             }
         }
@@ -144,7 +130,6 @@ namespace UnityEngine.UI
         public class DropdownEvent : UnityEvent<int> { }
         public DropdownEvent onValueChanged = new DropdownEvent();
         public List<OptionData> options = new List<OptionData>();
-        public Text captionText;
         int _value;
         public int value
         {
@@ -153,7 +138,6 @@ namespace UnityEngine.UI
             {
                 if (_value == value) return;
                 _value = value;
-                if (captionText != null && value >= 0 && value < options.Count) captionText.text = options[value].text;
                 onValueChanged.Invoke(value);
             }
         }
@@ -161,12 +145,6 @@ namespace UnityEngine.UI
 
     public class ScrollRect : Behaviour
     {
-        public class ScrollRectEvent : UnityEvent<Vector2> { }
-        public ScrollRectEvent onValueChanged = new ScrollRectEvent();
         public RectTransform content;
-        public bool horizontal = true, vertical = true;
-        public Vector2 normalizedPosition;
     }
-
-    public class Canvas : Behaviour { }
 }
