@@ -144,13 +144,14 @@ public class Host
     {
         string[] w = rest.Split(' ', 2);
         string text = w.Length > 1 ? w[1] : "";
-        if (Path(w[0]).GetComponent<Dropdown>() is Dropdown d)
+        var go = Path(w[0]);
+        if (go.GetComponent<Dropdown>() is Dropdown d)
         {
             int i = d.options.FindIndex(o => o.text == text);
             d.value = i >= 0 ? i : throw new ArgumentException("no option " + text + " at " + w[0]);
             return;
         }
-        var f = Path(w[0]).GetComponent<InputField>() ?? throw new ArgumentException("no InputField or Dropdown at " + w[0]);
+        var f = go.GetComponent<InputField>() ?? throw new ArgumentException("no InputField or Dropdown at " + w[0]);
         f.text = text;
         f.onEndEdit.Invoke(text);
     }

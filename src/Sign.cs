@@ -106,7 +106,7 @@ public class Sign : MonoBehaviour {
 			//获得签到时间
 			signData = DateTime.Parse(PlayerPrefs.GetString(UserInfo.ContinueSignData, DateTime.MinValue.ToString()));
 			//是否重新计算
-			if ((!IsOneDay(today.AddDays(-1), signData) && !IsOneDay(today , signData)) || (signNum == signItemParent.GetChildCount() && !IsOneDay(today , signData))) {
+			if (!IsOneDay(today , signData) && (!IsOneDay(today.AddDays(-1), signData) || signNum == signItemParent.GetChildCount())) {
             PlayerPrefs.DeleteKey(UserInfo.ContinueSignNum);
             PlayerPrefs.DeleteKey(UserInfo.ContinueSignData);
 				signNum = PlayerPrefs.GetInt(UserInfo.ContinueSignNum, 0);
