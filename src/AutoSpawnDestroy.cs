@@ -30,6 +30,7 @@ public class AutoSpawnDestroy : MonoBehaviour
 
     public void SetDestroy()
     {
+        times = endTime;
         UserInfo.myPoolManager.Despawn(transform);
     }
 }

@@ -43,7 +43,7 @@ public class Bullet : MonoBehaviour
         screenMaxX = UserInfo.screenX;
 
 
-        if (hero != null)
+        if (hero == null)
         {
             hero = GameInst<Hero>.GetInst().transform;
         }
@@ -61,7 +61,7 @@ public class Bullet : MonoBehaviour
 
         if (curBulletType == bulletType.TRACK)
         {
-            if (enemy.gameObject.active)
+            if (enemy != null && enemy.gameObject.active)
             {
                 float angle = 0;
 
@@ -80,7 +80,7 @@ public class Bullet : MonoBehaviour
                 transform.localRotation = Quaternion.Euler(0, 0, angle);
             }
 
-            // Still moves when the target is inactive, keeping its last heading.
+            // Still moves when the target is inactive or gone, keeping its last heading.
             transform.Translate(Vector3.up * Time.deltaTime * bulletSpeed);
 
             // Counts as arrived within 0.3 units of the target and despawns.

@@ -300,15 +300,16 @@ public class Enemy : MonoBehaviour
         set
         {
             // The setter only acts when the stage changes. It activates the new stage, hides the
-            // one at index value - 1, and starts the new stage firing. It does nothing when the
+            // one that was active, and starts the new stage firing. It does nothing when the
             // new stage has no muzzle parent.
             if(_mBloodChageCount != value)
             {
+                int lastCount = _mBloodChageCount;
                 _mBloodChageCount = value;
                 if(muzzleParents[_mBloodChageCount].muzzleParent != null)
                 {
                     muzzleParents[_mBloodChageCount].muzzleParent.gameObject.SetActive(true);
-                    muzzleParents[_mBloodChageCount - 1].muzzleParent.gameObject.SetActive(false);
+                    muzzleParents[lastCount].muzzleParent.gameObject.SetActive(false);
                     muzzleParents[_mBloodChageCount].muzzleParent.GetComponent<MuzzleParent>().isShoot();                  
                 }
             }
@@ -744,7 +745,7 @@ public class Enemy : MonoBehaviour
                 GameInst<GameManager>.GetInst().SetGameMode(GameMode.BOSS);
             }
         }
-        if (curEnemyType != EnemyBorn.EnemyType.MEDIUM)
+        if (curEnemyType == EnemyBorn.EnemyType.MEDIUM)
         {
             if (isback)
             {
@@ -753,6 +754,8 @@ public class Enemy : MonoBehaviour
         }
         // This resets the flight phase, so reaching the turn point triggers the setup again.
         isRotation = false;
+        // A boss starts again from stage 0, so each stage's threshold switches it on again.
+        _mBloodChageCount = 0;
         if(LoadingManager.GetInst() != null)
             maxBlood = (float)(_mMaxBlood * LoadingManager.GetInst().sceneConfig.addBlood);
         // This runs the blood setter, so the bars refresh. It must come after maxBlood is set. A

@@ -85,9 +85,9 @@ public class Muzzle : MonoBehaviour
 
         for (int k = 0; k < muzzleInfos.Count; k++)
         {
-            // Each call replaces the reference with a new child copy of whatever it held at that
-            // moment.
-            muzzleInfos[k].enemeyFire = Instantiate(muzzleInfos[k].enemeyFire, transform);
+            // The first call replaces the reference with a child copy; later calls keep that copy.
+            if (muzzleInfos[k].enemeyFire.transform.parent != transform)
+                muzzleInfos[k].enemeyFire = Instantiate(muzzleInfos[k].enemeyFire, transform);
             muzzleInfos[k].enemeyFire.transform.position = transform.position;
             muzzleInfos[k].enemeyFire.heroTrans = heroTrans;
             muzzleInfos[k].enemeyFire.muzzleTrans = transform;
@@ -121,6 +121,9 @@ public class Muzzle : MonoBehaviour
 
 
         times = 0;
+        // The pattern starts again from its first group, volley and muzzle.
+        shootGroupIndex = shootDelayIndex = shootIndex = muzzleCount = 0;
+        isFollowGounp = true;
 
     }
 
@@ -139,7 +142,8 @@ public class Muzzle : MonoBehaviour
 
         for (int k = 0; k < muzzleInfos.Count; k++)
         {
-            muzzleInfos[k].enemeyFire = Instantiate(muzzleInfos[k].enemeyFire, transform);
+            if (muzzleInfos[k].enemeyFire.transform.parent != transform)
+                muzzleInfos[k].enemeyFire = Instantiate(muzzleInfos[k].enemeyFire, transform);
             muzzleInfos[k].enemeyFire.transform.position = transform.position;
             muzzleInfos[k].enemeyFire.heroTrans = heroTrans;
             muzzleInfos[k].enemeyFire.muzzleTrans = transform;

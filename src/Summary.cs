@@ -49,7 +49,8 @@ public class Summary : GameInst<Summary>
         loadingManager = LoadingManager.GetInst();
 
         // 获取服务器请求脚本
-        bmobUnity = loadingManager.GetComponent<BmobUnity>();
+        if (loadingManager != null)
+            bmobUnity = loadingManager.GetComponent<BmobUnity>();
 
 
         SceneConfig sceneConfig = null;

@@ -49,6 +49,9 @@ public class BossTests
         Assert.True(Slider(game) < blue && !Shown(game, "PoolPool/BossLevel3001/Image/Stage0"));
         game.Do("frames 60");
         Assert.Contains("Ring11001", game.Do("show PoolPool/BossLevel3001/Image/Stage1/Patterns"));
+        // each muzzle keeps one copy of its gun through its Init and its Start
+        Assert.Single(game.Do("show PoolPool/BossLevel3001/Image/Stage0/Gun").Split('\n'), l => l.Contains("BossGun01"));
+        Assert.Single(game.Do("show PoolPool/BossLevel3001/Image/Stage1/L").Split('\n'), l => l.Contains("BossGun02"));
         Assert.Matches("(?m)^BossBullet01\\(Clone\\) at=", game.Do("show"));
 
         Until(game, () => Shown(game, "PoolPool/BossLevel3001/Image/Stage2"), step: 5);

@@ -24,7 +24,10 @@ public class EndlessTests
         Assert.Contains("a1_01001", pool);
         Assert.Matches("(Army|yunshi|Daodan)_\\d+001", pool);
         Assert.Contains("Medium_01001", pool);
-        log += game.Do("frames 900");
+        // the next elite reuses the first one's ship and still waits its full time at its stop
+        log += game.Do("frames 560");
+        Assert.Equal("m1_01001 at=(3,6)", game.Show("PoolPool/m1_01001"));
+        log += game.Do("frames 340");
         Assert.DoesNotContain("Boss", game.Do("show PoolPool"));
         log += game.Do("frames 100");
         Assert.Matches("Boss\\w+001", game.Do("show PoolPool"));
