@@ -53,8 +53,9 @@ public class BossBulletManager : GameInst<BossBulletManager>
 			}
 			else
 			{
-				// Old entries are dropped so previously spawned patterns are not queued again
-				// beside the new one.
+				// Old patterns go back to the pool and their entries are dropped, so they are not
+				// queued again beside the new one.
+				_ubh._ShotList.ForEach(s => UserInfo.myPoolManager.Despawn(s._ShotObj.transform));
 				_ubh._ShotList.Clear();
 				AddBulletType(_type);
 				AddBBT(_ubh);

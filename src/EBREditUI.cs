@@ -44,8 +44,8 @@ public class EBREditUI : MonoBehaviour
 
     public void SetDelay(string mDelay)
     {
-        // float.Parse throws on empty or non-numeric text.
-        ebr.detal = float.Parse(mDelay);
+        // Empty or non-numeric text gives a delay of 0.
+        float.TryParse(mDelay, out ebr.detal);
     }
 
 }

@@ -15,16 +15,17 @@ public class FortFire : MonoBehaviour
     public GameObject blast;
     public float _mBlood;
     /// <summary>
-    /// Setting blood to zero or below spawns the blast effect, plays the sound and destroys the
-    /// turret, so every damage path goes through this setter.
+    /// Taking blood to zero or below spawns the blast effect, plays the sound and destroys the
+    /// turret once, so every damage path goes through this setter.
     /// </summary>
     public float blood
     {
         get { return _mBlood; }
         set
         {
+            float lastBlood = _mBlood;
             _mBlood = value;
-            if (_mBlood <= 0)
+            if (_mBlood <= 0 && lastBlood > 0)
             {
                 Transform t=UserInfo.myPoolManager.Spawn(blast.transform);
                 t.position = transform.position;

@@ -98,8 +98,9 @@ public class GameManager : GameInst<GameManager>
                     GetInst().curGameMode = GameMode.PLAYING;
                 }
             }
-            // Endless mode stores absolute time since startup, not time spent in this run.
-            playTimes = Time.time;
+            // Endless mode counts the time of this run spent in PLAYING or BOSS.
+            if (curGameMode == GameMode.PLAYING || curGameMode == GameMode.BOSS)
+                playTimes += Time.deltaTime;
             if (GetInst().curGameMode == GameMode.PLAYING
                 || GetInst().curGameMode == GameMode.BOSS)
                 DataInst<GameManagerData>.Inst.FinityWarUpdate();

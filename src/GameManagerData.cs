@@ -178,23 +178,28 @@ public class GameManagerData : DataInst<GameManagerData>
             var medium = EnemyGroupList[i];
             string meidumName = medium.Substring(medium.LastIndexOf('/') + 1, medium.Length - medium.LastIndexOf('/') - 1);
             Debug.Log("特色怪相关：{0}：{1}".TTOFormat(medium, meidumName));
-            // Groups named as bosses or mediums, or with no subfolder, are skipped on this tick.
+            // Groups named as bosses or mediums, or with no subfolder, are skipped on this tick;
+            // the elite and the elapsed time below still go on.
+            bool isSkip = false;
             if ("EnemyBorn/" + meidumName == medium)
             {
-                return;
+                isSkip = true;
             }
             if (meidumName.Contains("Boss_"))
             {
-                return;
+                isSkip = true;
             }
             if (meidumName.Contains("Medium_"))
             {
-                return;
+                isSkip = true;
             }
-            DataInst<GameManagerData>.Inst.AddGameObjectPool(meidumName, medium,1);
-            Transform trans = UserInfo.myPoolManager.Spawn(meidumName);
-            trans.GetComponent<EnemyLevelRound>().IsFinityWarMedium = false;
-            trans.GetComponent<EnemyLevelRound>().SetStart();
+            if (!isSkip)
+            {
+                DataInst<GameManagerData>.Inst.AddGameObjectPool(meidumName, medium,1);
+                Transform trans = UserInfo.myPoolManager.Spawn(meidumName);
+                trans.GetComponent<EnemyLevelRound>().IsFinityWarMedium = false;
+                trans.GetComponent<EnemyLevelRound>().SetStart();
+            }
         }
 
         // One elite spawns per 600 frames, and only after IsCreateJingYin is set again; when the

@@ -110,9 +110,10 @@ public class GameUIManager : GameInst<GameUIManager>
             }
             if (_mComboEnerge == comboCount * 10)
             {
-                // Recursive set. Resetting to 0 here re-enters the setter while comboCount is
-                // still old, then the multiplier rises.
-                comboEnerge = 0;
+                // Reset without re-entering the setter, which at X1 would hide the panel just as
+                // the multiplier rises.
+                _mComboEnerge = 0;
+                comboEnergeImage.fillAmount = 0;
                 if (comboCount < 5)
                     comboCount++;
             }

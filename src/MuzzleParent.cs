@@ -79,9 +79,10 @@ public class MuzzleParent : MonoBehaviour
 
     public void isNotShoot()
     {
-        for (int i = 0; i < muzzlesRound[0].muzzles.Count; i++)
+        // Switches off the round that is firing now.
+        for (int i = 0; i < muzzlesRound[muzzleRoundCount].muzzles.Count; i++)
         {
-            muzzlesRound[0].muzzles[i].isShoot = false;
+            muzzlesRound[muzzleRoundCount].muzzles[i].isShoot = false;
         }
     }
 
@@ -90,8 +91,8 @@ public class MuzzleParent : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        // The enemy is read again from the grandparent only when one was already assigned.
-        if (enemy != null)
+        // The enemy is read from the grandparent when none was assigned.
+        if (enemy == null)
         {
             enemy = transform.parent.parent.GetComponent<Enemy>();
         }
@@ -150,7 +151,7 @@ public class MuzzleParent : MonoBehaviour
     /// </summary>
     void Start()
     {
-        if (enemy != null)
+        if (enemy == null)
         {
             enemy = transform.parent.parent.GetComponent<Enemy>();
         }
