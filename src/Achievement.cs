@@ -133,6 +133,11 @@ public class Achievement : MonoBehaviour {
 
                     achievObj.transform.GetChild(1).GetChild(0).GetComponent<Text>().text = GetLanguage.GetInst().SetLanguage(GetLanguage.LanguageTextEnum.get);
                     achievObj.transform.GetChild(1).GetChild(0).GetComponent<Text>().color = GameInst<MainUIManager>.GetInst().colors[1];
+                    achievObj.transform.GetChild(0).GetChild(2).GetComponent<Text>().text = "X" + achievement.reward;
+                    if (achievement.rewardType == 2)
+                    {
+                        achievObj.transform.GetChild(0).GetChild(1).GetComponent<Image>().sprite = diamondSprite;
+                    }
 
                     transform.GetChild(1).gameObject.SetActive(true);
                 }
@@ -209,6 +214,11 @@ public class Achievement : MonoBehaviour {
 
                     achievObj.transform.GetChild(1).GetChild(0).GetComponent<Text>().text = GetLanguage.GetInst().SetLanguage(GetLanguage.LanguageTextEnum.get);
                     achievObj.transform.GetChild(1).GetChild(0).GetComponent<Text>().color = GameInst<MainUIManager>.GetInst().colors[1];
+                    achievObj.transform.GetChild(0).GetChild(2).GetComponent<Text>().text = "X" + achievement.reward;
+                    if (achievement.rewardType == 2)
+                    {
+                        achievObj.transform.GetChild(0).GetChild(1).GetComponent<Image>().sprite = diamondSprite;
+                    }
                 }
                 else
                 {

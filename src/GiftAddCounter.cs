@@ -143,6 +143,8 @@ public class GiftAddCounter : MonoBehaviour
         if (DateTime.Now.Subtract(dateOfExit).TotalSeconds > TotalTimeForRestLife) // 超过600秒
         {
             RestoreGift();
+            // The saved time moves on by the 600 s just paid, so the next check counts only the rest.
+            PlayerPrefs.SetString(UserInfo.GIFTDATA, dateOfExit.AddSeconds(TotalTimeForRestLife).ToString());
             InitScriptName.InitScript.RestGiftTimer = 0;     //初始化剩余时间
             return false;
         }
@@ -166,6 +168,8 @@ public class GiftAddCounter : MonoBehaviour
         if (InitScriptName.InitScript.RestGiftTimer <= 1 && giftCount < 5)
         {
             RestoreGift();
+            // ResetTimer makes the next Update check again; it measures from this restore.
+            PlayerPrefs.SetString(UserInfo.GIFTDATA, DateTime.Now.ToString());
             ResetTimer();   //重置计时器
         }
     }

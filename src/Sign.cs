@@ -52,7 +52,8 @@ public class Sign : MonoBehaviour {
 	{
 		WWW www = new WWW(ntpUrl);
 		yield return www;
-		if (string.IsNullOrEmpty(www.error))
+		// An HTML page in place of the time is a failed lookup, as in GetDate.
+		if (string.IsNullOrEmpty(www.error) && !www.text.Contains("<html>"))
 		{
 			// The response text is read from its third character onward as milliseconds since
 			// 1970-01-01; with a value of 86400000 the result is one day after the epoch, shifted
@@ -196,7 +197,7 @@ public class Sign : MonoBehaviour {
             //获得签到时间
             signData = DateTime.Parse(PlayerPrefs.GetString(UserInfo.ContinueSignData, DateTime.MinValue.ToString()));
             //是否重新计算
-            if ((!IsOneDay(today.AddDays(-1), signData) && !IsOneDay(today, signData)) || signNum == signItemParent.GetChildCount()) {
+            if (!IsOneDay(today, signData) && (!IsOneDay(today.AddDays(-1), signData) || signNum == signItemParent.GetChildCount())) {
                 PlayerPrefs.DeleteKey(UserInfo.ContinueSignNum);
                 PlayerPrefs.DeleteKey(UserInfo.ContinueSignData);
                 signNum = PlayerPrefs.GetInt(UserInfo.ContinueSignNum, 0);

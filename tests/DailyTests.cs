@@ -54,6 +54,7 @@ public class DailyTests
         game.Do("call Achievement.ClickAchievWindow@Canvas/MainWindow/AchieveButton Canvas/AchieveWindow");
         string list = game.Do("show Canvas/AchieveWindow/List");
         Assert.Contains("Text text=\"7/50\"", list);
+        Assert.Contains("Reward text=\"X100\"", list);
         var rows = list.Split('\n').Where(l => l.StartsWith("  missionItem")).ToList();
         Assert.Equal(12, rows.Count);
         game.Do("press Canvas/AchieveWindow/List/missionItem(Clone)");
@@ -78,6 +79,8 @@ public class DailyTests
         game.Do("call Achievement.ClickAchievWindow@Canvas/MainWindow/DayTaskButton Canvas/DayTaskWindow", "frames 1");
         var list = game.Do("show Canvas/DayTaskWindow/List").Split('\n').Select(l => l.Trim()).ToList();
         Assert.Equal(3, list.Count(l => l.StartsWith("Text text=\"Get\"")));
+        Assert.DoesNotContain("Reward text=\"\"", list);
+        Assert.Equal(4, list.Count(l => l == "Icon sprite=diamond"));
         game.Do("press Canvas/DayTaskWindow/List/missionItem(Clone)");
         Assert.Equal(DateTime.Today.ToString(), game.Prefs().First(p => p.Key.StartsWith("ISDAYACHIEVEMENT")).Value);
     }
@@ -97,6 +100,16 @@ public class DailyTests
         Assert.Equal("WatchADTip(Clone)", game.Show("Canvas/WatchADTip(Clone)"));
         game.Do("call WatchADTip.ClickCloseWindow", "frames 18000");
         Assert.Equal("Count text=\"1/5\"", game.Show("Canvas/MainWindow/Gift/Count"));
+
+        // Away 650 s pays one gift and leaves 50 s counted; 590 s away, the countdown's gift restarts the wait.
+        Session Away(int count, int seconds) => new Session(data: Session.Saved("{\"chushihua\": 1, \"LANGUAGE\": \"ENGLISH\", \"GETGIFTCOUNT\": "
+            + count + ", \"GIFTDATA\": \"" + DateTime.Now.AddSeconds(-seconds) + "\"}"));
+        var away = Away(1, 650);
+        away.Do("frames 3");
+        Assert.Equal("Count text=\"2/5\"", away.Show("Canvas/MainWindow/Gift/Count"));
+        away = Away(3, 590);
+        away.Do("frames 900");
+        Assert.Equal("Count text=\"4/5\"", away.Show("Canvas/MainWindow/Gift/Count"));
     }
 
     [Fact]
