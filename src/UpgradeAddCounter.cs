@@ -29,10 +29,10 @@ public class UpgradeAddCounter : MonoBehaviour
     {
         int lv = upgradeItem.lv;
         if (lv < 30) {
-            // Reads the next level's useTime from the saved level of the current airplane, before
-            // curUpgradeType is copied from upgradeItem below, so the key uses this component's
-            // own serialized type.
-            UpgradeConfig nextUpgradeConfig = upgradeItem.upgradesConfig.GetLVCfg(PlayerPrefs.GetInt(MainUIManager.airPlaneID + curUpgradeType.ToString(), 0) + 1);
+            // Reads the next level's useTime from the saved level of the current airplane. This runs
+            // before curUpgradeType is copied from upgradeItem below, so the key takes the item's
+            // type, whose table upgradesConfig is.
+            UpgradeConfig nextUpgradeConfig = upgradeItem.upgradesConfig.GetLVCfg(PlayerPrefs.GetInt(MainUIManager.airPlaneID + upgradeItem.curUpgradeType.ToString(), 0) + 1);
             TotalTimeForRestLife = nextUpgradeConfig.useTime;
         }
         
@@ -49,7 +49,7 @@ public class UpgradeAddCounter : MonoBehaviour
                 DateOfRestLife = DateTime.Now;
                 // The timer starts only when the next level is marked in progress (value 1) and
                 // the saved start time has not yet used up the full duration.
-                if (upgradeItem.isUpgrade(1, curUpgradeType, upgradeItem.lv + 1) && CheckPassedTime()) {
+                if (upgradeItem.isUpgrade(MainUIManager.airPlaneID, curUpgradeType, upgradeItem.lv + 1) && CheckPassedTime()) {
                     
                     startTimer = true;
                 }
@@ -71,7 +71,7 @@ public class UpgradeAddCounter : MonoBehaviour
         if (DateTime.Now.Subtract(dateStart).TotalSeconds > TotalTimeForRestLife)
         {
             
-            RestoreUpgrade(1, curUpgradeType, upgradeItem.lv + 1);
+            RestoreUpgrade(MainUIManager.airPlaneID, curUpgradeType, upgradeItem.lv + 1);
             RestLifeTimer = 0;
             return false;
         }
@@ -95,9 +95,9 @@ public class UpgradeAddCounter : MonoBehaviour
         // showing a negative time.
         if (RestLifeTimer <= 1)
         {
-                if (upgradeItem.isUpgrade(1, curUpgradeType, upgradeItem.lv + 1))
+                if (upgradeItem.isUpgrade(MainUIManager.airPlaneID, curUpgradeType, upgradeItem.lv + 1))
                 {
-                    RestoreUpgrade(1, curUpgradeType, upgradeItem.lv + 1);
+                    RestoreUpgrade(MainUIManager.airPlaneID, curUpgradeType, upgradeItem.lv + 1);
                     ResetTimer();
                 }
                 
@@ -120,7 +120,7 @@ public class UpgradeAddCounter : MonoBehaviour
             if (DateTime.Now.Subtract(System.DateTime.Now).Days == 0)
             {
                 DateOfRestLife = DateTime.Now;
-                if (upgradeItem.isUpgrade(1, curUpgradeType, upgradeItem.lv + 1) && CheckPassedTime())
+                if (upgradeItem.isUpgrade(MainUIManager.airPlaneID, curUpgradeType, upgradeItem.lv + 1) && CheckPassedTime())
                 {
 
                     startTimer = true;
@@ -130,7 +130,7 @@ public class UpgradeAddCounter : MonoBehaviour
         if (startTimer) {
             TimeCount(Time.deltaTime);
         }
-        if (upgradeItem.isUpgrade(1, curUpgradeType, upgradeItem.lv + 1))
+        if (upgradeItem.isUpgrade(MainUIManager.airPlaneID, curUpgradeType, upgradeItem.lv + 1))
         {
 
             // Splits seconds into minutes and seconds; 125.7 gives m = 2, s = 5, shown as "02:05".
@@ -177,6 +177,9 @@ public class UpgradeAddCounter : MonoBehaviour
 
     void OnDisable()
     {
+        // The start time moves to now, as on pause, so the time already counted is not taken
+        // off again when Update rechecks after OnEnable.
+        DateOfExit = DateTime.Now.ToString();
         PlayerPrefs.SetFloat(curUpgradeType.ToString() + "Timer", RestLifeTimer);
         PlayerPrefs.SetString(curUpgradeType.ToString() + "DateOfExit", DateTime.Now.ToString());
         PlayerPrefs.Save();

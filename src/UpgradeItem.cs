@@ -38,7 +38,7 @@ public class UpgradeItem : MonoBehaviour
             upgradeConfig = upgradesConfig.GetLVCfg(PlayerPrefs.GetInt(MainUIManager.airPlaneID + curUpgradeType.ToString()));
             SetNeedCoin();
             // Restores the in-progress look after a restart when level lv+1 is still marked 1.
-            if (isUpgrade(1, curUpgradeType, lv + 1))
+            if (isUpgrade(MainUIManager.airPlaneID, curUpgradeType, lv + 1))
             {
                 int chang = 0;
                 if ((lv + 1) % 10 == 0)
@@ -53,7 +53,8 @@ public class UpgradeItem : MonoBehaviour
                 {
                     elementsTrans.GetChild(i).gameObject.SetActive(true);
                 }
-                int round = (int)((lv - 1) / 10f);
+                // The tier of the level being built, as ClickUpgrade shows it.
+                int round = (int)(lv / 10f);
                 this.colorImage.color = Upgrade.GetInst().colors[round];
                 for (int i = 0; i < round; i++)
                 {
@@ -62,10 +63,10 @@ public class UpgradeItem : MonoBehaviour
                 upgradeButton.interactable = false;
                 developRed = (GameObject)GameObject.Instantiate(Resources.Load("developRed"));
                 developRed.transform.SetParent(transform, false);
-                // At a block boundary the marker moves back to the first bar, as in ClickUpgrade.
+                // From level 9, 19 or 29 the marker sits on the tenth bar, as in ClickUpgrade.
                 if (chang == 10)
                 {
-                    chang = 0;
+                    chang = 9;
                 }
                 developRed.transform.position = elementsTrans.GetChild(chang).position;
                 developText.text = GetLanguage.GetInst() .SetLanguage(GetLanguage.LanguageTextEnum.developing);
@@ -215,7 +216,7 @@ public class UpgradeItem : MonoBehaviour
         if (UserInfo.SpendDiamond(upgradeAddCounter.needDiamond))
         {
             
-            upgradeAddCounter.RestoreUpgrade(1, curUpgradeType, lv + 1);
+            upgradeAddCounter.RestoreUpgrade(MainUIManager.airPlaneID, curUpgradeType, lv + 1);
         }
     }
 }

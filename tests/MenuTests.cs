@@ -55,6 +55,12 @@ public class MenuTests
         Assert.Equal("Text text=\"X10\"", game.Show("Canvas/UpgradeWindow/SKILL/TimeUp/Text"));
         game.Do("press Canvas/UpgradeWindow/SKILL/TimeUp");
         Assert.Equal("10", game.Prefs()["1SKILL"]);
+
+        // Started 30 s ago with 60 s to go: closing and reopening the window counts those 30 s once.
+        game = Returning("\"1MAINGUN1\": 1, \"MAINGUNTimer\": 60, \"MAINGUNDateOfExit\": \"" + DateTime.Now.AddSeconds(-30) + "\"");
+        game.Do("call MainUIManager.ClickWindow 2", "call MainUIManager.ClickWindow 1", "call MainUIManager.ClickWindow 2");
+        Assert.Equal("DevelopText text=\"Upgrading\"", game.Show(Upgrades + "/DevelopText"));
+        Assert.False(game.Prefs().ContainsKey("1MAINGUN"));
     }
 
     [Fact]
