@@ -23,6 +23,9 @@ public class GetConfig
     //直升机数据
     public HelicoptersConfig helicoptersConfig;
 
+    //关卡的数据
+    public GunsConfig levelsConfig;
+
     //礼包数据
     public LibaosConfig libaosConfig;
     
@@ -115,9 +118,9 @@ public class GetConfig
         string name = "levels";
         JsonAssetPath = "Configs/" + name;
         TextAsset asset = Resources.Load(JsonAssetPath) as TextAsset;
-        // Loads "levels" into gunsConfig, replacing whatever GetGuns stored there, so the result
-        // depends on which of the two ran last.
-        gunsConfig = JsonMapper.ToObject<GunsConfig>(asset.text);
+        // Loads "levels" into a field of its own, so the guns data that GetGuns stored stays; it
+        // keeps the guns table's shape, the only one the code gives it.
+        levelsConfig = JsonMapper.ToObject<GunsConfig>(asset.text);
     }
 
 

@@ -229,7 +229,7 @@ public class MainUIManager : GameInst<MainUIManager>
         bmobUnity.Get<GameScore>("Commander", PlayerPrefs.GetString(UserInfo.OBJECTID), (resp, exception) =>
         {
             // The query answers later, so the menu may already be gone when this callback runs.
-            if (GameInst<MainUIManager>.GetInst().gameObject == null)
+            if (GameInst<MainUIManager>.GetInst() == null)
             {
                 return;
             }

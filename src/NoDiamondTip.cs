@@ -42,13 +42,13 @@ public class NoDiamondTip : GameInst<NoDiamondTip>
     {
         SoundManager.GetInst().PlaySound(SoundManager.AudioClips.clickButton, 1);
 
-        // An already open Store is reused and always switched to the diamond page. Otherwise a new
+        // An already open Store is reused and switched to curStoreType's page. Otherwise a new
         // Store opens on curStoreType. The open tip is closed under its own name.
         DestroyWindow();
         if (DataInst<UIManagerData>.Inst.IsOpen("Store"))
         {
             var obj = DataInst<UIManagerData>.Inst.GetOpenWin("Store");
-            obj.GetComponent<Store>().SetStore(Store.StoreType.DIAMOND);
+            obj.GetComponent<Store>().SetStore(curStoreType);
 
         }
         else

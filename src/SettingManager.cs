@@ -314,6 +314,8 @@ public class SettingManager : MonoBehaviour
                         else
                         {
                             print("保存成功, @" + createresp.createdAt);
+                            lastName = str;
+                            PlayerPrefs.SetString(UserInfo.NAME, str);
                             PlayerPrefs.SetString(UserInfo.OBJECTID, createresp.objectId);
                             if (GameInst<MainUIManager>.GetInst() != null)
                             {
@@ -348,6 +350,8 @@ public class SettingManager : MonoBehaviour
                         else
                         {
                             print("获取的对象为： " + upresp.updatedAt);
+                            lastName = str;
+                            PlayerPrefs.SetString(UserInfo.NAME, str);
                             if (GameInst<MainUIManager>.GetInst() != null)
                             {
                                 GameInst<MainUIManager>.GetInst().nameObj.SetActive(true);
@@ -358,9 +362,10 @@ public class SettingManager : MonoBehaviour
 
                     });
                 }
-                userName.text = lastName = str;
+                // The name is kept (lastName and the save) only once the server has taken it, so a
+                // failure goes back to the last name.
+                userName.text = str;
                 nameTipText.gameObject.SetActive(false);
-                PlayerPrefs.SetString(UserInfo.NAME, str);
 
 
             }
@@ -371,7 +376,7 @@ public class SettingManager : MonoBehaviour
     {
         bmobUnity.Get<Duihuanma>("Duihuanma", duihuanma, (resp, exception) =>
         {
-            if (GameInst<MainUIManager>.GetInst().gameObject == null)
+            if (GameInst<MainUIManager>.GetInst() == null)
             {
                 return;
             }

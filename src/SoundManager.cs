@@ -180,14 +180,15 @@ public class SoundManager : MonoBehaviour {
     }
 
     // Clips set from inspector fields skip the Resources load; startGame uses startSound instead
-    // of its file name.
+    // of its file name. A value with no case (shoot) has no file name, loads nothing and plays
+    // no clip.
     if (ac == null)
         {
             if (audioclip == AudioClips.startGame)
             {
                 ac = startSound;
             }
-            else
+            else if (_audioClip != string.Empty)
             {
                 ac = Instantiate(Resources.Load("Sound/" + _audioClip)) as AudioClip;
             }

@@ -352,11 +352,15 @@ public class Store : StackUIBase
                 {
                     if (UserInfo.SpendDiamond(needMoney))
                     {
-                        // The static life count is changed only when the life script exists, yet
-                        // it is saved either way.
+                        // Without the life script the static count may not hold the saved one, so
+                        // the reward is added to the saved count; it is saved either way.
                         if (InitScriptName.InitScript.Instance != null)
                         {
                             InitScriptName.InitScript.Lifes += reward;
+                        }
+                        else
+                        {
+                            InitScriptName.InitScript.Lifes = PlayerPrefs.GetInt("Lifes", InitScriptName.InitScript.CapOfLife) + reward;
                         }
 
                         PlayerPrefs.SetInt("Lifes", InitScriptName.InitScript.Lifes);

@@ -153,8 +153,12 @@ public class ThreeToOneManager: DataInst<ThreeToOneManager>
                 for (var j = 0; j < _max; j++)
                 {
                     RandomItme _rti = new RandomItme();
-                     // Each draw scales the coefficient by 0 to 99: 0.5 × 40 gives 20.
+                     // Each draw scales the coefficient by 0 to 99: 0.5 × 40 gives 20. The draw
+                     // keeps its item's index, layer and count, so the picked items can be told apart.
                      _rti.coefficient = rti.coefficient * RandomEnumy.Next(RandLv);
+                     _rti.index = rti.index;
+                     _rti.layer = rti.layer;
+                     _rti.count = rti.count;
 
                      ListRandomIndexList.Add(_rti);
                 }

@@ -32,6 +32,7 @@ public class OnlineTests
         var prefs = game.Prefs();
         foreach (var (key, value) in new[] { ("SOUND", "0.3"), ("MUSIC", "0.7"), ("LANGUAGE", "ENGLISH"), ("ISVIBRATE", "1"), ("ISAD", "1") })
             Assert.Equal(value, prefs[key]);
+        Assert.DoesNotContain("Exception", game.Do("call SoundManager.PlaySound shoot"));
 
         game.Do("call SettingManager.ClickLanguage false", "call SettingManager.ClickLanguage false");
         Assert.Equal("Language text=\"한국어\"", game.Show("Canvas/Setting(Clone)/Language"));
