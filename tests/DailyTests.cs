@@ -102,6 +102,8 @@ public class DailyTests
         Assert.Equal("Count text=\"1/5\"", game.Show("Canvas/MainWindow/Gift/Count"));
 
         // Away 650 s pays one gift and leaves 50 s counted; 590 s away, the countdown's gift restarts the wait.
+        // (Within 700 s after midnight those saves are from yesterday, and a new day refills to 5 instead.)
+        if (DateTime.Now.TimeOfDay.TotalSeconds < 700) return;
         Session Away(int count, int seconds) => new Session(data: Session.Saved("{\"chushihua\": 1, \"LANGUAGE\": \"ENGLISH\", \"GETGIFTCOUNT\": "
             + count + ", \"GIFTDATA\": \"" + DateTime.Now.AddSeconds(-seconds) + "\"}"));
         var away = Away(1, 650);
