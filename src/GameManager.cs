@@ -99,11 +99,12 @@ public class GameManager : GameInst<GameManager>
                 }
             }
             // Endless mode counts the time of this run spent in PLAYING or BOSS.
-            if (curGameMode == GameMode.PLAYING || curGameMode == GameMode.BOSS)
-                playTimes += Time.deltaTime;
             if (GetInst().curGameMode == GameMode.PLAYING
                 || GetInst().curGameMode == GameMode.BOSS)
+            {
+                playTimes += Time.deltaTime;
                 DataInst<GameManagerData>.Inst.FinityWarUpdate();
+            }
         }
         else
         {
