@@ -47,7 +47,7 @@ public class Achievement : MonoBehaviour {
     /// Grants the reward, stores the claim and marks the row as claimed. rewardType 1 pays coins, 2
     /// pays diamonds, and any other value pays nothing but still stores the claim.
     /// </summary>
-    void OnClickAchievlButton(AchievementConfig ac, GameObject achievObj)
+    void OnClickAchievButton(AchievementConfig ac, GameObject achievObj)
     {
         SoundManager.GetInst().PlaySound(SoundManager.AudioClips.clickButton);
         if (ac.rewardType == 1)
@@ -84,7 +84,7 @@ public class Achievement : MonoBehaviour {
         transform.GetChild(1).gameObject.SetActive(false);
         for(int i=0;i< AchievementParent.childCount; i++)
         {
-            if(AchievementParent.GetChild(i).transform.GetChild(1).GetChild(0).GetComponent<Text>().text == GetLanguage.GetInst().SetLanguage(GetLanguage.LanguageTextEnum.get))
+            if(AchievementParent.GetChild(i).GetChild(1).GetChild(0).GetComponent<Text>().text == GetLanguage.GetInst().SetLanguage(GetLanguage.LanguageTextEnum.get))
             {
                 transform.GetChild(1).gameObject.SetActive(true);
             }
@@ -126,7 +126,7 @@ public class Achievement : MonoBehaviour {
                     // A listener is added only for claimable rows. CreateItems destroys and
                     // recreates every row, so listeners do not pile up across openings.
                     getButton.onClick.AddListener(delegate () {
-                        OnClickAchievlButton(achievement, achievObj);
+                        OnClickAchievButton(achievement, achievObj);
                     });
 
                     achievObj.transform.GetChild(1).GetComponent<Image>().color = GameInst<MainUIManager>.GetInst().colors[1];
@@ -205,7 +205,7 @@ public class Achievement : MonoBehaviour {
                     achievObj.GetComponent<RectTransform>().SetAsFirstSibling();
                     Button getButton = achievObj.GetComponent<Button>();
                     getButton.onClick.AddListener(delegate () {
-                        OnClickAchievlButton(achievement, achievObj);
+                        OnClickAchievButton(achievement, achievObj);
                     });
 
                     transform.GetChild(1).gameObject.SetActive(true);
@@ -241,7 +241,7 @@ public class Achievement : MonoBehaviour {
     }
 
     /// <summary>
-    /// This only ever turns the marker on. It is turned off only in OnClickAchievlButton.
+    /// This only ever turns the marker on. It is turned off only in OnClickAchievButton.
     /// </summary>
     public void SetRed()
     {
@@ -298,21 +298,20 @@ public class Achievement : MonoBehaviour {
     /// </summary>
     public bool FindRed()
     {
-        // This loop counter hides the getedCount field, so the field is not changed here.
-        for (int getedCount = 0; getedCount < achievementCount; getedCount++)
+        for (int i = 0; i < achievementCount; i++)
         {
             int type = 1;
             if (curAchievementType == AchievementType.ACHIEVEMENT)
             {
-                type = GetConfig.GetInst().achievementsConfig.GetIDCfg(getedCount).type;
+                type = GetConfig.GetInst().achievementsConfig.GetIDCfg(i).type;
             }
             else if (curAchievementType == AchievementType.DAYTASK)
             {
-                type = GetConfig.GetInst().achievementDaysConfig.GetIDCfg(getedCount).type;
+                type = GetConfig.GetInst().achievementDaysConfig.GetIDCfg(i).type;
             }
             AchievementConfig ac = curAchievementType == AchievementType.DAYTASK
-                ? GetConfig.GetInst().achievementDaysConfig.GetIDCfg(getedCount)
-                : GetConfig.GetInst().achievementsConfig.GetIDCfg(getedCount);
+                ? GetConfig.GetInst().achievementDaysConfig.GetIDCfg(i)
+                : GetConfig.GetInst().achievementsConfig.GetIDCfg(i);
             // Only types 1–10 and 17 are checked. Rows of any other type never light the marker.
             if (type == 1) {
                 if (isRed(ac, UserInfo.HAVEMATCHDATE, UserInfo.DAYHAVEMATCH, UserInfo.HAVEMATCH))

@@ -464,8 +464,7 @@ public class AdsTest : GameInst<AdsTest>
                 t = GameInst<GameUIManager>.GetInst().transform;
             }
             
-            GetCoinTip getCoinTip = DataInst<UIManagerData>.Inst.OpenUI("GetCoinTip").GetComponent<GetCoinTip>();
-            getCoinTip.coinCount = 300;
+            DataInst<UIManagerData>.Inst.OpenUI("GetCoinTip").GetComponent<GetCoinTip>().coinCount = 300;
             TakeGift();
             // Refreshes the no-diamond window only if one is open.
             if (NoDiamondTip.GetInst() != null)

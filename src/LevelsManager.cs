@@ -289,7 +289,7 @@ public class LevelsManager : MonoBehaviour
         // unlocked.
         rightButton.gameObject.SetActive(false);
         sceneConfig = GetConfig.GetInst().scenesConfig.GetIDCfg(int.Parse(button.name));
-        int a = (int)sceneConfig.ID;
+        int a = sceneConfig.ID;
 
         if (a < 10)
         {

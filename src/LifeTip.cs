@@ -19,8 +19,7 @@ public class LifeTip : MonoBehaviour
     public void ClickBuyLife()
     {
         // Pushes the Store panel onto the UI stack and switches it to the life tab.
-        Store store =  DataInst<UIManagerData>.Inst.ShowUIPushStack("Store", true).GetComponent<Store>();
-        store.SetStore(Store.StoreType.LIFE);
+        DataInst<UIManagerData>.Inst.ShowUIPushStack("Store", true).GetComponent<Store>().SetStore(Store.StoreType.LIFE);
     }
 
     public void ClickCloseWindow()

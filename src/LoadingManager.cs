@@ -44,7 +44,7 @@ public class LoadingManager : MonoBehaviour
             languageInitObj.SetActive(true);
             if (LoadingManager.GetInst().languageType == UserInfo.LanguageType.ENGLISH)
                 PlayerPrefs.SetString(UserInfo.LANGUAGE, UserInfo.ENGLISH);
-            else if (LoadingManager.GetInst().languageType == 0)
+            else if (LoadingManager.GetInst().languageType == UserInfo.LanguageType.CHINESE)
                 PlayerPrefs.SetString(UserInfo.LANGUAGE, UserInfo.CHINESE);
             else if (LoadingManager.GetInst().languageType == UserInfo.LanguageType.KOREA)
                 PlayerPrefs.SetString(UserInfo.LANGUAGE, UserInfo.KOREA);

@@ -131,7 +131,7 @@ public class MainUIManager : GameInst<MainUIManager>
         {
             if (UserConfig.GetInst().curADType == AdsTest.ADTYPE.UNITY)
             {
-                movieButtonObj.gameObject.SetActive(Advertisement.IsReady("rewardedVideo"));
+                movieButtonObj.SetActive(Advertisement.IsReady("rewardedVideo"));
             }
         }
     }
@@ -226,7 +226,7 @@ public class MainUIManager : GameInst<MainUIManager>
             return;
         }
 
-        bmobUnity.Get<GameScore>("Commander", PlayerPrefs.GetString(UserInfo.OBJECTID), (resp, exception) =>
+        bmobUnity.Get<GameScore>(GameScore.TABLENAME, PlayerPrefs.GetString(UserInfo.OBJECTID), (resp, exception) =>
         {
             // The query answers later, so the menu may already be gone when this callback runs.
             if (GameInst<MainUIManager>.GetInst() == null)

@@ -47,8 +47,7 @@ public class NoDiamondTip : GameInst<NoDiamondTip>
         DestroyWindow();
         if (DataInst<UIManagerData>.Inst.IsOpen("Store"))
         {
-            var obj = DataInst<UIManagerData>.Inst.GetOpenWin("Store");
-            obj.GetComponent<Store>().SetStore(curStoreType);
+            DataInst<UIManagerData>.Inst.GetOpenWin("Store").GetComponent<Store>().SetStore(curStoreType);
 
         }
         else

@@ -194,10 +194,10 @@ public class SettingManager : MonoBehaviour
         }
         SetLanguage();
         if (GameInst<MainUIManager>.GetInst() == null) return;
-        var moredubaitext = GameInst<MainUIManager>.GetInst().gameObject.GetComponentsInChildren<LanguageText>();
-        foreach (LanguageText langugetext in moredubaitext)
+        var languageTexts = GameInst<MainUIManager>.GetInst().gameObject.GetComponentsInChildren<LanguageText>();
+        foreach (LanguageText lang in languageTexts)
         {
-            langugetext.SetLanguage(langugetext.languageTextEnum);
+            lang.SetLanguage(lang.languageTextEnum);
         }
     }
 
@@ -257,11 +257,11 @@ public class SettingManager : MonoBehaviour
             userName.text = lastName;
             return;
         }
-        foreach (string workss in SentiWords)
+        foreach (string word in SentiWords)
         {
-            if (str.Contains(workss) && workss.Equals(string.Empty) == false)
+            if (str.Contains(word) && word.Equals(string.Empty) == false)
             {
-                Debug.Log("包含敏感词汇:" + workss + ",需要进行替换");
+                Debug.Log("包含敏感词汇:" + word + ",需要进行替换");
                 nameTipText.gameObject.SetActive(true);
                 nameTipText.GetComponent<LanguageText>().SetLanguage(GetLanguage.LanguageTextEnum.minganci);
 
@@ -272,7 +272,7 @@ public class SettingManager : MonoBehaviour
 
         BmobQuery query = new BmobQuery();
         query.Select(new string[] { "playername" });
-        bmobUnity.Find<GameScore>("Commander", query, (resp, exception) =>
+        bmobUnity.Find<GameScore>(GameScore.TABLENAME, query, (resp, exception) =>
         {
             if (exception != null)
             {
@@ -300,7 +300,7 @@ public class SettingManager : MonoBehaviour
                     GameScore gameScore = new GameScore();
                     gameScore.playerName = str;
                     gameScore.score = 0;
-                    bmobUnity.Create("Commander", gameScore, (createresp, createexception) =>
+                    bmobUnity.Create(GameScore.TABLENAME, gameScore, (createresp, createexception) =>
                     {
                         if (createexception != null)
                         {
@@ -330,7 +330,7 @@ public class SettingManager : MonoBehaviour
                     GameScore gameScore = new GameScore();
                     gameScore.playerName = str;
 
-                    bmobUnity.Update("Commander", PlayerPrefs.GetString(UserInfo.OBJECTID), gameScore, (upresp, upexception) =>
+                    bmobUnity.Update(GameScore.TABLENAME, PlayerPrefs.GetString(UserInfo.OBJECTID), gameScore, (upresp, upexception) =>
                     {
                         if (upexception != null)
                         {
@@ -374,7 +374,7 @@ public class SettingManager : MonoBehaviour
     //获取兑换码
     public void SetDuihuanma(string duihuanma)
     {
-        bmobUnity.Get<Duihuanma>("Duihuanma", duihuanma, (resp, exception) =>
+        bmobUnity.Get<Duihuanma>(Duihuanma.TABLENAME, duihuanma, (resp, exception) =>
         {
             if (GameInst<MainUIManager>.GetInst() == null)
             {
@@ -407,7 +407,7 @@ public class SettingManager : MonoBehaviour
                 Duihuanma duihuanmaNewBean = new Duihuanma();
                 duihuanmaNewBean.isGet = true;
 
-                bmobUnity.Update("Duihuanma", duihuanma, duihuanmaNewBean, (upresp, upexception) =>
+                bmobUnity.Update(Duihuanma.TABLENAME, duihuanma, duihuanmaNewBean, (upresp, upexception) =>
                 {
                     if (upexception != null)
                     {
@@ -446,25 +446,25 @@ public class SettingManager : MonoBehaviour
     /// <summary>
     /// 设置震动开关
     /// </summary>
-    /// <param name="isEnadble"></param>
-    public void SetVibrateEnable(bool isEnadble)
+    /// <param name="isEnable"></param>
+    public void SetVibrateEnable(bool isEnable)
     {
-        if (PlayerPrefs.GetInt(UserInfo.ISVIBRATE) == 0 || isEnadble)
+        if (PlayerPrefs.GetInt(UserInfo.ISVIBRATE) == 0 || isEnable)
         {
             SoundManager.GetInst().PlaySound(SoundManager.AudioClips.clickButton);//播放音效
         }
-        PlayerPrefs.SetInt(UserInfo.ISVIBRATE, isEnadble ? 0 : 1);
+        PlayerPrefs.SetInt(UserInfo.ISVIBRATE, isEnable ? 0 : 1);
     }
     /// <summary>
     /// 设置广告开关
     /// </summary>
-    /// <param name="isEnadble"></param>
-    public void SetShowADEnable(bool isEnadble)
+    /// <param name="isEnable"></param>
+    public void SetShowADEnable(bool isEnable)
     {
-        if (PlayerPrefs.GetInt(UserInfo.ISAD) == 0 || isEnadble)
+        if (PlayerPrefs.GetInt(UserInfo.ISAD) == 0 || isEnable)
         {
             SoundManager.GetInst().PlaySound(SoundManager.AudioClips.clickButton);//播放音效
         }
-        PlayerPrefs.SetInt(UserInfo.ISAD, isEnadble ? 0 : 1);
+        PlayerPrefs.SetInt(UserInfo.ISAD, isEnable ? 0 : 1);
     }
 }

@@ -208,9 +208,9 @@ public class SoundManager : MonoBehaviour {
         // setting of 0 mutes all effects.
         audio.PlayOneShot(SetAudioClip(audioclips), volume * soundVolume);     
     }
-    public void PlaySound(AudioClip ac, float valume = 1)
+    public void PlaySound(AudioClip ac, float volume = 1)
     {
-        audio.PlayOneShot(ac, valume * soundVolume);
+        audio.PlayOneShot(ac, volume * soundVolume);
     }
     /// <summary>
     /// 设置声音大小

@@ -1,10 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Windows pushed onto the UI stack get OnIint called each time they are shown.
+/// Windows pushed onto the UI stack get OnInit called each time they are shown.
 /// </summary>
 public class StackUIBase : MonoBehaviour {
-    public virtual void OnIint()
+    public virtual void OnInit()
     {
         Debug.Log(string.Empty);
     }

@@ -177,7 +177,7 @@ public class Store : StackUIBase
     /// Called when the screen is shown, so a language change made since Start is reflected in the
     /// prices.
     /// </summary>
-    public override void OnIint()
+    public override void OnInit()
     {
         InitLanguage();
     }
@@ -378,12 +378,10 @@ public class Store : StackUIBase
                         // Keeps a lifetime total and a per-day total. The stored date is parsed
                         // back with the current culture's format.
                         PlayerPrefs.SetInt(UserInfo.HAVELIFE, PlayerPrefs.GetInt(UserInfo.HAVELIFE, 0) + reward);
-                        string key5 = UserInfo.HAVELIFEDATE;
-                        System.DateTime defaultValue4 = System.DateTime.MinValue;
-                        System.DateTime time4 = System.DateTime.Parse(PlayerPrefs.GetString(key5, defaultValue4.ToString()));
+                        System.DateTime haveLifeDate = System.DateTime.Parse(PlayerPrefs.GetString(UserInfo.HAVELIFEDATE, System.DateTime.MinValue.ToString()));
                         // If the saved date is a different day, today's counter restarts at this
                         // reward instead of being added to.
-                        if (UserInfo.IsOneDay(time4, System.DateTime.Today))
+                        if (UserInfo.IsOneDay(haveLifeDate, System.DateTime.Today))
                         {
                             PlayerPrefs.SetInt(UserInfo.DAYHAVELIFE, PlayerPrefs.GetInt(UserInfo.DAYHAVELIFE, 0) + reward);
                         }

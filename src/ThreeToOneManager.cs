@@ -15,9 +15,9 @@ public class ThreeToOneManager: DataInst<ThreeToOneManager>
     /// <summary>
     /// 随机随机孵化类文件
     /// </summary>
-   public List<RandomItme> RandomItemList = new List<RandomItme>();
+   public List<RandomItem> RandomItemList = new List<RandomItem>();
 
-  public class RandomItme {
+  public class RandomItem {
 
         public int index;
         public float coefficient;
@@ -85,7 +85,7 @@ public class ThreeToOneManager: DataInst<ThreeToOneManager>
 
     }
 
-  public  void DeSpswnFromPool(GameObject _go,SpawnPool _pool)
+  public  void DeSpawnFromPool(GameObject _go,SpawnPool _pool)
     {
 
         // Uses the first Renderer in the children against Camera.main.
@@ -102,7 +102,7 @@ public class ThreeToOneManager: DataInst<ThreeToOneManager>
       // True when the box is inside or crosses the frustum; occluding objects are not considered.
       if (GeometryUtility.TestPlanesAABB(planes, bounds))
       {
-          return true; ;
+          return true;
       }
       return false;
   }
@@ -142,17 +142,17 @@ public class ThreeToOneManager: DataInst<ThreeToOneManager>
     /// </summary>
     /// <param name="_max"></param>
     /// <returns></returns>
-    public List<RandomItme> ControllerRandomExtract(int _max)
+    public List<RandomItem> ControllerRandomExtract(int _max)
     {
-        List<RandomItme> ListRandomIndexList = new List<RandomItme>();
+        List<RandomItem> ListRandomIndexList = new List<RandomItem>();
        
         {
             for (var i = 0; i < RandomItemList.Count; i++)
             {
-               RandomItme rti= RandomItemList[i];
+               RandomItem rti= RandomItemList[i];
                 for (var j = 0; j < _max; j++)
                 {
-                    RandomItme _rti = new RandomItme();
+                    RandomItem _rti = new RandomItem();
                      // Each draw scales the coefficient by 0 to 99: 0.5 × 40 gives 20. The draw
                      // keeps its item's index, layer and count, so the picked items can be told apart.
                      _rti.coefficient = rti.coefficient * RandomEnumy.Next(RandLv);

@@ -59,7 +59,7 @@ public class UIManagerData : DataInst<UIManagerData>
         if (_StaCurrentUIForms.Count > 0)
         {
             GameObject goPeek = _StaCurrentUIForms.Peek();
-            goPeek.gameObject.SetActive(true);
+            goPeek.SetActive(true);
         }
     }
     /// <summary>
@@ -102,7 +102,7 @@ public class UIManagerData : DataInst<UIManagerData>
 
         var t = win.GetComponent<StackUIBase>();
         if (t != null)
-            t.OnIint();
+            t.OnInit();
 
         return win;
     }
@@ -117,16 +117,16 @@ public class UIManagerData : DataInst<UIManagerData>
         {
            
             GameObject goPop = _StaCurrentUIForms.Pop();
-            goPop.gameObject.SetActive(false);
+            goPop.SetActive(false);
             GameObject goPeek = _StaCurrentUIForms.Peek();
      
-            goPeek.gameObject.SetActive(true);
+            goPeek.SetActive(true);
         }
         else if (_StaCurrentUIForms.Count == 1)
         {
            
             GameObject goPop = _StaCurrentUIForms.Pop();
-            goPop.gameObject.SetActive(false);
+            goPop.SetActive(false);
         }
     }
     public bool IsOpen(string _path)
@@ -234,7 +234,7 @@ public class UIManagerData : DataInst<UIManagerData>
             UI_3To1.transform.SetParent(GameInst<GameUIManager>.GetInst().transform, false);
         }
         );
-        UI_3To1.gameObject.SetActive(true);
+        UI_3To1.SetActive(true);
 
     }
 

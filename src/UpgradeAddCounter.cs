@@ -232,13 +232,12 @@ public class UpgradeAddCounter : MonoBehaviour
         // it in progress.
         PlayerPrefs.SetInt(planeID + upgradeType.ToString() + lv, 2);
         upgradeItem.upgradeConfig = upgradeItem.upgradesConfig.GetLVCfg(PlayerPrefs.GetInt(MainUIManager.airPlaneID + curUpgradeType.ToString()));
-        SetInite(lv);
+        SetInit(lv);
         upgradeItem.SetNeedCoin();
         PlayerPrefs.SetInt(UserInfo.HAVEUPGRADE, PlayerPrefs.GetInt(UserInfo.HAVEUPGRADE, 0) + 1);
-        string HAVEUPGRADEDATE = UserInfo.HAVEUPGRADEDATE;
         // A missing date falls back to DateTime.MinValue, which never matches today, so the daily
         // count restarts at 1.
-        DateTime currDay = DateTime.Parse(PlayerPrefs.GetString(HAVEUPGRADEDATE, DateTime.MinValue.ToString()));
+        DateTime currDay = DateTime.Parse(PlayerPrefs.GetString(UserInfo.HAVEUPGRADEDATE, DateTime.MinValue.ToString()));
         if (UserInfo.IsOneDay(currDay, DateTime.Today))
         {
             PlayerPrefs.SetInt(UserInfo.DAYHAVEUPGRADE, PlayerPrefs.GetInt(UserInfo.DAYHAVEUPGRADE, 0) + 1);
@@ -280,22 +279,22 @@ public class UpgradeAddCounter : MonoBehaviour
     /// Shows current power and, below level 30, "&gt;&gt;" followed by the next level's power; at
     /// 30 the button is disabled and the max text shown.
     /// </summary>
-    public void SetInite(int lv)
+    public void SetInit(int lv)
     {
         // The power field is chosen by reflection as "power" followed by the selected airplane
         // number (default 1), so the config must have a field for each airplane.
-        int selfPowe = (int)upgradeItem.upgradeConfig.GetType().GetField("power" + PlayerPrefs.GetInt(UserInfo.AIRPLANE, 1)).GetValue(upgradeItem.upgradeConfig); ;
-        string nextPowe = string.Empty;
+        int selfPower = (int)upgradeItem.upgradeConfig.GetType().GetField("power" + PlayerPrefs.GetInt(UserInfo.AIRPLANE, 1)).GetValue(upgradeItem.upgradeConfig);
+        string nextPower = string.Empty;
         if (lv < 30)
         {
             UpgradeConfig nextUpgradeConfig = upgradeItem.upgradesConfig.GetLVCfg(PlayerPrefs.GetInt(MainUIManager.airPlaneID + curUpgradeType.ToString(), 0) + 1);
-            nextPowe = ">>" + (int)nextUpgradeConfig.GetType().GetField("power" + PlayerPrefs.GetInt(UserInfo.AIRPLANE, 1)).GetValue(nextUpgradeConfig);
+            nextPower = ">>" + (int)nextUpgradeConfig.GetType().GetField("power" + PlayerPrefs.GetInt(UserInfo.AIRPLANE, 1)).GetValue(nextUpgradeConfig);
         }
         else if (lv == 30)
         {
             upgradeItem.upgradeButton.interactable = false;
             text.text = GetLanguage.GetInst().SetLanguage(GetLanguage.LanguageTextEnum.max);
         }
-        upgradeItem.developText.text = selfPowe + nextPowe;
+        upgradeItem.developText.text = selfPower + nextPower;
     }
 }

@@ -100,7 +100,7 @@ public class UpgradeItem : MonoBehaviour
                         stars.GetChild(i).GetComponent<Image>().sprite = Upgrade.GetInst().activeStar;
                     }
                 }
-                upgradeAddCounter.SetInite(lv);
+                upgradeAddCounter.SetInit(lv);
             }
             // This listener is added only when upgradeConfig was not assigned beforehand.
             timeUpObj.GetComponent<Button>().onClick.AddListener(() => ClickTimeUp());

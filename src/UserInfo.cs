@@ -46,7 +46,7 @@ public class UserInfo
 
     public static string ISAD = "ISAD"; 
     public static string YEAR = "YEAR"; //保存年份
-    public static string MONtH = "MONtH"; //保存月份
+    public static string MONTH = "MONtH"; //保存月份
     public static string DAY = "DAY"; //保存几天
     public static string ISGIFT = "ISGIFT"; //保存Vip是否今天领取礼物
     

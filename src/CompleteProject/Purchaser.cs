@@ -18,7 +18,7 @@ namespace CompleteProject
         } 
               
 
-        public int androidPaID = 0;  //安卓支付ID
+        public int androidPayID = 0;  //安卓支付ID
         public Text logText;      
         public int payID = 1;   //道具ID（iOS）
 
@@ -103,7 +103,7 @@ namespace CompleteProject
             }
             DateTime timeNow = System.DateTime.Now;
             PlayerPrefs.SetInt(UserInfo.YEAR, timeNow.Year);
-            PlayerPrefs.SetInt(UserInfo.MONtH, timeNow.Month);
+            PlayerPrefs.SetInt(UserInfo.MONTH, timeNow.Month);
             PlayerPrefs.SetInt(UserInfo.DAY, timeNow.Day);
 
 
@@ -123,7 +123,7 @@ namespace CompleteProject
         void OnPay_Succeed(string s)
         {
             print("Pay Succeed");
-            switch (androidPaID)
+            switch (androidPayID)
             {
                 case 1:
                     UserInfo.GetInst().myCoin += 5000;
