@@ -29,7 +29,7 @@ public class BossBulletManager : GameInst<BossBulletManager>
 
 	void Start()
 	{
-		PalyBulletTypeList();
+		PlayBulletTypeList();
 	}
 
 	void Update()
@@ -71,7 +71,7 @@ public class BossBulletManager : GameInst<BossBulletManager>
 		}
 	}
 
-	public void PalyBulletTypeList()
+	public void PlayBulletTypeList()
 	{
 		var _ubh = gameObject.GetComponent<UbhShotCtrl>();
 		if (_ubh == null)

@@ -68,13 +68,13 @@ public class Bullet : MonoBehaviour
                 // Vector3.Angle is unsigned (0 to 180), so the sign comes from which side the
                 // target is on. Z rotation is counter-clockwise, so targets to the right need a
                 // negative angle.
-                if (enemy.transform.position.x > transform.position.x)
+                if (enemy.position.x > transform.position.x)
                 {
-                    angle = -Vector3.Angle(Vector3.up, enemy.transform.position - transform.position);
+                    angle = -Vector3.Angle(Vector3.up, enemy.position - transform.position);
                 }
                 else
                 {
-                    angle = Vector3.Angle(Vector3.up, enemy.transform.position - transform.position);
+                    angle = Vector3.Angle(Vector3.up, enemy.position - transform.position);
                 }
 
                 transform.localRotation = Quaternion.Euler(0, 0, angle);
@@ -84,7 +84,7 @@ public class Bullet : MonoBehaviour
             transform.Translate(Vector3.up * Time.deltaTime * bulletSpeed);
 
             // Counts as arrived within 0.3 units of the target and despawns.
-            if ((enemy == null) || (Vector3.Distance(transform.position, enemy.transform.position) < 0.3f))
+            if ((enemy == null) || (Vector3.Distance(transform.position, enemy.position) < 0.3f))
             {
                 UserInfo.myPoolManager.Despawn(transform);
             }

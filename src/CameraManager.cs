@@ -17,7 +17,7 @@ public class CameraManager : MonoBehaviour
         {
             // Follows the hero on X at one tenth of its offset, so a hero at x = 5 puts the camera
             // at 0.5. Y and Z stay fixed.
-            transform.position = new Vector3(hero.transform.position.x * 0.1f, transform.position.y, transform.position.z);
+            transform.position = new Vector3(hero.position.x * 0.1f, transform.position.y, transform.position.z);
         }
     }
 }

@@ -23,7 +23,7 @@ public class Coin : MonoBehaviour
 
     private GameUIManager gameUIManager;
 
-    public bool isMagenet;
+    public bool isMagnet;
 
     // Use this for initialization
     void Start()
@@ -55,12 +55,12 @@ public class Coin : MonoBehaviour
 
         // Once a coin is caught it stays caught until CoinInit resets the flag, even if the hero
         // moves away.
-        if (isMagenet == false && Vector3.Distance(heroTrans.position, transform.position) < magnetDis)
+        if (isMagnet == false && Vector3.Distance(heroTrans.position, transform.position) < magnetDis)
         {
-            isMagenet = true;
+            isMagnet = true;
         }
 
-        if (isMagenet)
+        if (isMagnet)
         {
 
             // The speed keeps growing while the coin is pulled, so a coin chasing a moving hero
@@ -113,7 +113,7 @@ public class Coin : MonoBehaviour
     {
         offset = UnityEngine.Random.Range(-2f, 2f);
         jumpPower = UnityEngine.Random.Range(0.5f, 1f);
-        isMagenet = false;
+        isMagnet = false;
         coinSpeed = 25;
     }
 

@@ -60,7 +60,7 @@ public class Enemy : MonoBehaviour
     [HideInInspector]
     public EnemyBorn.FlyDirType flyDirType;
     [HideInInspector]
-    public EnemyBornRound enermyBornRound;
+    public EnemyBornRound enemyBornRound;
     public bool isIncamera;
     [HideInInspector]
     public bool isback;
@@ -172,7 +172,7 @@ public class Enemy : MonoBehaviour
                     // Each coin is scaled by 1 + comboCount * 0.1. A combo of 5 gives scale 1.5,
                     // and a combo of 0 leaves scale 1.
                     Transform coin = UserInfo.myPoolManager.Spawn(GameInst<GameManager>.GetInst().coinPrefab);
-                    coin.transform.position = imageTrans.position;
+                    coin.position = imageTrans.position;
                     coin.GetComponent<Coin>().CoinInit();
                     
                     // 根据当前连击次数来调整coin的大小(每一连击让coin变大10%)(当前连击次数大于0小于100)
@@ -273,7 +273,7 @@ public class Enemy : MonoBehaviour
                             {
                                 if (_mBlood / maxBlood < muzzleParents[i].bloodPesent)
                                 {
-                                    bloodChageCount = i;
+                                    bloodChangeCount = i;
                                     break;
                                 }
                             }
@@ -289,12 +289,12 @@ public class Enemy : MonoBehaviour
     /// <summary>
     /// 血量切换次数统计
     /// </summary>
-    private int _mBloodChageCount = 0;
-    private int bloodChageCount
+    private int _mBloodChangeCount = 0;
+    private int bloodChangeCount
     {
         get
         {
-            return _mBloodChageCount;
+            return _mBloodChangeCount;
         }
 
         set
@@ -302,21 +302,21 @@ public class Enemy : MonoBehaviour
             // The setter only acts when the stage changes. It activates the new stage, hides the
             // one that was active, and starts the new stage firing. It does nothing when the
             // new stage has no muzzle parent.
-            if(_mBloodChageCount != value)
+            if(_mBloodChangeCount != value)
             {
-                int lastCount = _mBloodChageCount;
-                _mBloodChageCount = value;
-                if(muzzleParents[_mBloodChageCount].muzzleParent != null)
+                int lastCount = _mBloodChangeCount;
+                _mBloodChangeCount = value;
+                if(muzzleParents[_mBloodChangeCount].muzzleParent != null)
                 {
-                    muzzleParents[_mBloodChageCount].muzzleParent.gameObject.SetActive(true);
+                    muzzleParents[_mBloodChangeCount].muzzleParent.gameObject.SetActive(true);
                     muzzleParents[lastCount].muzzleParent.gameObject.SetActive(false);
-                    muzzleParents[_mBloodChageCount].muzzleParent.GetComponent<MuzzleParent>().isShoot();                  
+                    muzzleParents[_mBloodChangeCount].muzzleParent.GetComponent<MuzzleParent>().isShoot();                  
                 }
             }
         }
     }
     Transform heroTrans;
-    GameUIManager gameUIManger;
+    GameUIManager gameUIManager;
     GameManager gameManager;
 
     private void Awake()
@@ -334,7 +334,7 @@ public class Enemy : MonoBehaviour
     void Start()
     {
         gameManager = GameInst<GameManager>.GetInst();
-        gameUIManger = GameInst<GameUIManager>.GetInst();
+        gameUIManager = GameInst<GameUIManager>.GetInst();
         if (GameInst<Hero>.GetInst() != null)
         {
             heroTrans = GameInst<Hero>.GetInst().transform;
@@ -686,9 +686,9 @@ public class Enemy : MonoBehaviour
             // counted.
             if (!(GameInst<GameManager>.GetInst().curGameMode == GameMode.BOSS && (curEnemyType != EnemyBorn.EnemyType.BOSS && !GameInst<GameManager>.GetInst().isEnemyBorn)))
             {
-                if (curEnemyType != EnemyBorn.EnemyType.FORT && enermyBornRound != null && enermyBornRound.enemyLevelRound != null)
+                if (curEnemyType != EnemyBorn.EnemyType.FORT && enemyBornRound != null && enemyBornRound.enemyLevelRound != null)
                 {
-                    enermyBornRound.enemyLevelRound.enemyCount--;
+                    enemyBornRound.enemyLevelRound.enemyCount--;
                 }
             }
           
@@ -755,7 +755,7 @@ public class Enemy : MonoBehaviour
         // This resets the flight phase, so reaching the turn point triggers the setup again.
         isRotation = false;
         // A boss starts again from stage 0, so each stage's threshold switches it on again.
-        _mBloodChageCount = 0;
+        _mBloodChangeCount = 0;
         if(LoadingManager.GetInst() != null)
             maxBlood = (float)(_mMaxBlood * LoadingManager.GetInst().sceneConfig.addBlood);
         // This runs the blood setter, so the bars refresh. It must come after maxBlood is set. A
@@ -793,7 +793,7 @@ public class Enemy : MonoBehaviour
             // group-follow mode.
             if (bulletObj.GetComponent<EnemyFire>().bulletInfos[0].bulletType == Bullet.bulletType.FOLLOWGROUP)
             {
-                bulletObj.GetComponent<EnemyFire>().isFollowGounp = true;
+                bulletObj.GetComponent<EnemyFire>().isFollowGroup = true;
             }
         }else
         {

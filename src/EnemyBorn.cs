@@ -409,7 +409,7 @@ public class EnemyBorn
                 
             }
             enemy.GetComponent<MissileEnemy>().MissileInit();
-            enemy.GetComponent<MissileEnemy>().enermyBornRound = enemyBornRound;
+            enemy.GetComponent<MissileEnemy>().enemyBornRound = enemyBornRound;
         }
         else
         {
@@ -432,10 +432,10 @@ public class EnemyBorn
             }
             enemy.GetComponent<Enemy>().curEnemyType = enemyType;
             enemy.GetComponent<Enemy>().curBossType = bossType;
-            enemy.transform.position = pos;
+            enemy.position = pos;
             if (enemyType == EnemyType.ARMY || enemyType == EnemyType.FORT)
             {
-                enemy.transform.rotation = rotation;
+                enemy.rotation = rotation;
             }
 
             else if (enemyType == EnemyType.BOSS)
@@ -449,7 +449,7 @@ public class EnemyBorn
 
             enemy.GetComponent<Enemy>().bulletPower = bulletPower;
             enemy.GetComponent<Enemy>().isIncamera = false;
-            enemy.GetComponent<Enemy>().enermyBornRound = enemyBornRound;
+            enemy.GetComponent<Enemy>().enemyBornRound = enemyBornRound;
             enemy.GetComponent<Enemy>().bornDir = bornDirect;
             enemy.GetComponent<Enemy>().flyDirType = flyDirType;
             enemy.GetComponent<Enemy>().isStartInit = isst;

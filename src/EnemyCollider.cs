@@ -120,7 +120,7 @@ public class EnemyCollider : MonoBehaviour
 					{
                         Transform attected = UserInfo.myPoolManager.Spawn(attectedObjRed);
                         attected.SetParent(attecteParent);
-                        attected.transform.position = col.transform.position;
+                        attected.position = col.transform.position;
                     }
                 }
             }

@@ -70,7 +70,7 @@ public class EnemyFire : MonoBehaviour {
 
 
     }
-    public bool isFollowGounp = false;
+    public bool isFollowGroup = false;
 
     void Start () {
         if (isMuzzle)
@@ -131,7 +131,7 @@ public class EnemyFire : MonoBehaviour {
                
 
                 //如果是跟踪波次 更新子弹角度
-                if (isFollowGounp) {
+                if (isFollowGroup) {
                     // The aim is taken once per follow-group wave and then frozen, so every shot
                     // in that wave uses the same angle.
                     if (heroTrans.position.x > transform.position.x) {
@@ -140,7 +140,7 @@ public class EnemyFire : MonoBehaviour {
                     else {
                         z = Vector3.Angle(Vector3.up, heroTrans.position - transform.position);
                     }
-                    isFollowGounp = false;
+                    isFollowGroup = false;
                 }
 
                 
@@ -176,7 +176,7 @@ public class EnemyFire : MonoBehaviour {
 
                     //如果下一波是跟踪波 标记更新位置
                     if (bulletInfos[shootGroupIndex].bulletType == Bullet.bulletType.FOLLOWGROUP) {
-                        isFollowGounp = true;
+                        isFollowGroup = true;
 
                     }
                     

@@ -58,7 +58,7 @@ public class EnemyLevelRound : MonoBehaviour {
     }
 
 
-    public void QuikStart() {
+    public void QuickStart() {
         for (int i = 0; i < ebrs.Count; i++) {
             for (int j = 0; j < ebrs[i].enemyBornRound.Count; j++) {
                 if (i == 0) {

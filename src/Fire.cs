@@ -20,10 +20,9 @@ public class Fire : MonoBehaviour {
     HeroCollider heroCollider;
 
     void Start () {
-        string xxx = UserInfo.UpgradeType.MAINGUN.ToString();
         // The config field is looked up by name, "MAINGUNSUpgradesConfig"; a missing field throws
         // here.
-        var cfg = GetConfig.GetInst().GetType().GetField(xxx + "SUpgradesConfig").GetValue(GetConfig.GetInst()) as UpgradesConfig;
+        var cfg = GetConfig.GetInst().GetType().GetField(UserInfo.UpgradeType.MAINGUN.ToString() + "SUpgradesConfig").GetValue(GetConfig.GetInst()) as UpgradesConfig;
         var currentLvCfg = cfg.GetLVCfg(PlayerPrefs.GetInt(MainUIManager.airPlaneID + UserInfo.UpgradeType.MAINGUN.ToString()));
         // The power field is picked per airplane, e.g. "power1" when nothing is saved.
         power = (int)currentLvCfg.GetType().GetField("power" + PlayerPrefs.GetInt(UserInfo.AIRPLANE, 1)).GetValue(currentLvCfg);

@@ -13,7 +13,7 @@ public class FortBorn : MonoBehaviour
     private float times;
     private   float minTime;
     private   float maxTime;
-    private SceneConfig scnenCofig;
+    private SceneConfig sceneConfig;
     void Start()
     {
         // A loading manager, when present, supplies the scene config; otherwise scene config ID 1
@@ -21,16 +21,16 @@ public class FortBorn : MonoBehaviour
         gameManager = GameInst<GameManager>.GetInst();
         if (LoadingManager.GetInst() != null)
         {
-            scnenCofig = LoadingManager.GetInst().sceneConfig;
+            sceneConfig = LoadingManager.GetInst().sceneConfig;
         }
         else
-            scnenCofig = GetConfig.GetInst().scenesConfig.GetIDCfg(1);
-        minTime = scnenCofig.fortTime[0];
-        maxTime = scnenCofig.fortTime[1];     
+            sceneConfig = GetConfig.GetInst().scenesConfig.GetIDCfg(1);
+        minTime = sceneConfig.fortTime[0];
+        maxTime = sceneConfig.fortTime[1];     
         CreateTime = Random.Range(minTime, maxTime);
-        for (int i = 0; i < scnenCofig.fortPrefab.Count; i++)
+        for (int i = 0; i < sceneConfig.fortPrefab.Count; i++)
         {
-            forts.Add(Resources.Load<Transform>("EnemyGroup/fort/" + scnenCofig.fortPrefab[i]));
+            forts.Add(Resources.Load<Transform>("EnemyGroup/fort/" + sceneConfig.fortPrefab[i]));
         }
         // With no turret prefabs configured there is nothing to spawn, so the spawner removes
         // itself.

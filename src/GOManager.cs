@@ -21,7 +21,7 @@ public class GOManager : MonoBehaviour
     {
         // Play resumes in the mode it was paused in and touch input is re-enabled before the overlay
         // hides itself.
-        DataInst<GameManagerData>.Inst.SetGameMode(DataInst<GameManagerData>.Inst.lastGameSDtate);
+        DataInst<GameManagerData>.Inst.SetGameMode(DataInst<GameManagerData>.Inst.lastGameState);
      DataInst<GameManagerData>.Inst.SetLeanTouchManagerEnable(true);
         
         gameObject.SetActive(false);

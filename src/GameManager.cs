@@ -6,8 +6,7 @@ using Obberel;
 #region 游戏模式
 /// <summary>
 /// Flow order is READY, then PLAYING (or BOSS), then SCUSSECE on level clear; SUMMARY opens the
-/// summary screen. Values are compared directly, so renaming or reordering members is safe but
-/// SCUSSECE must keep its spelling where it is referenced.
+/// summary screen.
 /// </summary>
 public enum GameMode
 {
@@ -207,7 +206,7 @@ public class GameManager : GameInst<GameManager>
                 break;
             case GameMode.SCUSSECE:
                 StartCoroutine(CreateComplete());
-                HeroCollider.GetInst().isAcktted = false;
+                HeroCollider.GetInst().isAttackable = false;
                 // Without LoadingManager, levelID keeps its previous value, which is 0 on first
                 // use.
                 if (LoadingManager.GetInst() != null)

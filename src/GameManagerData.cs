@@ -25,7 +25,7 @@ public class GameManagerData : DataInst<GameManagerData>
     public int curEnumyCount = 10;
     int cllltlayer = 1;
     int BossShowCutDown = 10;
-    public GameMode lastGameSDtate;
+    public GameMode lastGameState;
     /// <summary>
     /// 难度扩张列表
     /// </summary>
@@ -357,7 +357,7 @@ public class GameManagerData : DataInst<GameManagerData>
                         _enmey.maxBlood = _enmey._mMaxBlood = _enmey.blood = 3000 + 5000 * bossNum;
                         bossNum++;
                         CurBoss = trans;
-                        trans.DOMove(new Vector3(00, 10f, 0), 3f);
+                        trans.DOMove(new Vector3(0, 10f, 0), 3f);
                     }
                     else
                     {
@@ -429,9 +429,9 @@ public class GameManagerData : DataInst<GameManagerData>
         // The mode is saved before pausing, for GOManager.EndGo to resume it; a pause during a pause
         // (a death in the 3-2-1 countdown) keeps the mode saved first.
         if (GameInst<GameManager>.Inst.curGameMode != GameMode.PAUSE)
-            lastGameSDtate = GameInst<GameManager>.Inst.curGameMode;
+            lastGameState = GameInst<GameManager>.Inst.curGameMode;
         GameInst<GameManager>.Inst.curGameMode = GameMode.PAUSE;
-        GameInst<Hero>.GetInst().GetComponent<LeanTouchManager>().enabled = GameInst<Hero>.GetInst().GetComponent<Hero>().enabled = false;
+        GameInst<Hero>.GetInst().GetComponent<LeanTouchManager>().enabled = GameInst<Hero>.GetInst().enabled = false;
         UserInfo.myPoolManager.gameObject.SetActive(false);
         GameInst<QuadBackManager>.GetInst().QuadAni.enabled = false;
     }
@@ -440,7 +440,7 @@ public class GameManagerData : DataInst<GameManagerData>
         SoundManager.GetInst().PlaySound(SoundManager.AudioClips.clickButton, 1);
 
         DataInst<UIManagerData>.Inst.Show3To1();
-        GameInst<QuadBackManager>.GetInst().QuadAni.enabled = GameInst<Hero>.GetInst().GetComponent<Hero>().enabled = true;
+        GameInst<QuadBackManager>.GetInst().QuadAni.enabled = GameInst<Hero>.GetInst().enabled = true;
                     UserInfo.myPoolManager.gameObject.SetActive(true);
           
     }

@@ -11,7 +11,7 @@ public class GameUIManager : GameInst<GameUIManager>
 {
     public int continueMatchIndex = 0;
 
-    GameManager gameManger;
+    GameManager gameManager;
 
     int _mScore = 0;
     int _mCoinCount = 0;
@@ -147,7 +147,7 @@ public class GameUIManager : GameInst<GameUIManager>
         score = 0;
         comboCount = 1;
         coinCount = 0;
-        gameManger = GameInst<GameManager>.GetInst();
+        gameManager = GameInst<GameManager>.GetInst();
         if (LoadingManager.GetInst() != null)
             LoadingManager.GetInst().ShowLoading(false);
         skillTimes = maxSkillTime;
@@ -166,8 +166,8 @@ public class GameUIManager : GameInst<GameUIManager>
     // Update is called once per frame
     void Update()
     {
-        if (gameManger.curGameMode == GameMode.PLAYING
-            || gameManger.curGameMode == GameMode.BOSS)
+        if (gameManager.curGameMode == GameMode.PLAYING
+            || gameManager.curGameMode == GameMode.BOSS)
         {
             times += Time.deltaTime;
             timeText.text = times.ToString("f2");

@@ -80,10 +80,10 @@ public class Hero : GameInst<Hero>
         // The field name is built from the upgrade type plus "SUpgradesConfig". If it is renamed,
         // GetField returns null and the next line throws.
         UpgradesConfig bloodConfig =GetConfig.GetInst().GetType().GetField(UserInfo.UpgradeType.LIFE.ToString() + "SUpgradesConfig").GetValue(GetConfig.GetInst()) as UpgradesConfig;
-                        UpgradeConfig lifeUpConfig = bloodConfig.GetLVCfg(PlayerPrefs.GetInt(MainUIManager.airPlaneID + UserInfo.UpgradeType.LIFE.ToString())) as UpgradeConfig;
+                        UpgradeConfig lifeUpConfig = bloodConfig.GetLVCfg(PlayerPrefs.GetInt(MainUIManager.airPlaneID + UserInfo.UpgradeType.LIFE.ToString()));
 
 		                    UpgradesConfig magnet = GetConfig.GetInst().GetType().GetField(UserInfo.UpgradeType.MAGNET.ToString() + "SUpgradesConfig").GetValue(GetConfig.GetInst()) as UpgradesConfig;
-		                    UpgradeConfig magUpConfig = magnet.GetLVCfg(PlayerPrefs.GetInt(MainUIManager.airPlaneID + UserInfo.UpgradeType.MAGNET.ToString())) as UpgradeConfig;
+		                    UpgradeConfig magUpConfig = magnet.GetLVCfg(PlayerPrefs.GetInt(MainUIManager.airPlaneID + UserInfo.UpgradeType.MAGNET.ToString()));
 		                // Reads "power" plus the stored airplane number, with a default of 1, so
 		                // airplane 2 reads power2. Assignment is right to left, so maxBlood is set
 		                // before the blood setter runs.
@@ -130,13 +130,13 @@ public class Hero : GameInst<Hero>
     /// Equal distances keep only the first enemy in enemyDic, but distances keeps every entry.
     /// After sorting, distances[0] is the key of the nearest enemy. No enemies leaves both empty.
     /// </summary>
-    public void FindNearEnmemy()
+    public void FindNearEnemy()
     {
         enemyDic = new Dictionary<float, Transform>();
         distances = new List<float>();
         for (int i = 0; i < enemys.Count; i++)
         {
-            float dis = Vector3.Distance(enemys[i].transform.position, transform.position);
+            float dis = Vector3.Distance(enemys[i].position, transform.position);
             if (!enemyDic.ContainsKey(dis))
             {
                 enemyDic.Add(dis, enemys[i]);

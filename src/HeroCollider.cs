@@ -10,7 +10,7 @@ public class HeroCollider : MonoBehaviour
 
     private Hero hero;
 
-    private GameUIManager gameUIManger;
+    private GameUIManager gameUIManager;
     public List<GameObject> guns;
     public int gunLv;
     #region 单例
@@ -26,13 +26,13 @@ public class HeroCollider : MonoBehaviour
     }
     #endregion
     public bool isVibrate = true;
-    public bool isAcktted = true;
+    public bool isAttackable = true;
     // Use this for initialization
     void Start()
     {
         // Hero must be the grandparent of this object.
         hero = transform.parent.parent.GetComponent<Hero>();
-        gameUIManger = GameInst<GameUIManager>.GetInst();
+        gameUIManager = GameInst<GameUIManager>.GetInst();
         sparkPrefab = Resources.Load<Transform>("Effects/Spark");
         // A stored 0 (the default) means vibration is on.
         isVibrate = PlayerPrefs.GetInt(UserInfo.ISVIBRATE) == 0 ? true : false;
@@ -47,13 +47,13 @@ public class HeroCollider : MonoBehaviour
     {
         // Removes the full maxBlood. Blood never exceeds maxBlood, so this always reaches 0 and
         // shows revive. return skips the other checks.
-        if (col.gameObject.layer == 16&&isAcktted)
+        if (col.gameObject.layer == 16&&isAttackable)
         {
             hero.blood -= hero.maxBlood *1f;
             return;
         }
 
-        if (col.gameObject.layer == 9&&isAcktted)
+        if (col.gameObject.layer == 9&&isAttackable)
         {
             if(isVibrate)
             {
@@ -61,9 +61,9 @@ public class HeroCollider : MonoBehaviour
             Handheld.Vibrate();
             }
             CameraShake.GetInst().shake = 0.5f;
-            // Type value 0 and FORT take 10%, MEDIUM 20%, BOSS and MISSILE 100%. With maxBlood 200
+            // ARMY and FORT take 10%, MEDIUM 20%, BOSS and MISSILE 100%. With maxBlood 200
             // a small hit costs 20. Other types only shake.
-            if ((int)col.GetComponent<EnemyCollider>().enemy.curEnemyType == 0 || col.GetComponent<EnemyCollider>().enemy.curEnemyType == EnemyBorn.EnemyType.FORT)
+            if (col.GetComponent<EnemyCollider>().enemy.curEnemyType == EnemyBorn.EnemyType.ARMY || col.GetComponent<EnemyCollider>().enemy.curEnemyType == EnemyBorn.EnemyType.FORT)
             {
                 hero.blood -= hero.maxBlood * 0.1f;
             }
@@ -81,9 +81,9 @@ public class HeroCollider : MonoBehaviour
             }
         }
 
-        // Every layer 8 collider needs a Bullet component, since it is fetched before isAcktted is
+        // Every layer 8 collider needs a Bullet component, since it is fetched before isAttackable is
         // tested.
-        if (col.gameObject.layer == 8 && !col.GetComponent<Bullet>().isMine&&isAcktted)
+        if (col.gameObject.layer == 8 && !col.GetComponent<Bullet>().isMine&&isAttackable)
         {
             if (isVibrate)
             {
@@ -116,7 +116,7 @@ public class HeroCollider : MonoBehaviour
             UserInfo.myPoolManager.Despawn(col.transform);
         }
 
-        // Upgrades ignore isAcktted. gunLv stops at guns.Count-1. The fire interval drops 0.01 per
+        // Upgrades ignore isAttackable. gunLv stops at guns.Count-1. The fire interval drops 0.01 per
         // pickup down to 0.1, so from 0.15 that takes five pickups.
         if (col.gameObject.layer == 11)
         {
@@ -132,7 +132,7 @@ public class HeroCollider : MonoBehaviour
             {
                 fireParent.createBulletTime = 0.1f; 
             }
-            gameUIManger.score += 10;
+            gameUIManager.score += 10;
             SoundManager.GetInst().PlaySound(SoundManager.AudioClips.getUpgrade,5);
         }
 
@@ -161,7 +161,7 @@ public class HeroCollider : MonoBehaviour
 
     private void OnTriggerStay2D(Collider2D collider)
     {
-        // Costs 1 point on every physics step while overlapping, and ignores isAcktted.
+        // Costs 1 point on every physics step while overlapping, and ignores isAttackable.
         if (collider.gameObject.layer == 14)
         {
             CameraShake.GetInst().shake = 0.5f;

@@ -61,7 +61,7 @@ public class Missile : MonoBehaviour
 
            // Entries of distances are used as keys into enemyDic: entry 0 aims the first missile
            // and entry 1 the second.
-           hero.FindNearEnmemy();
+           hero.FindNearEnemy();
 
            if (hero.enemyDic.Count >= 1)
            {
@@ -73,20 +73,20 @@ public class Missile : MonoBehaviour
                 // Vector3.Angle has no sign (0 to 180), so it is negated for targets to the right
                 // to turn clockwise. A target straight up gives 0; one level to the right gives
                 // -90.
-                if (target.transform.position.x > transform.position.x)
+                if (target.position.x > transform.position.x)
                 {
-                    canShootAngle = -Vector3.Angle(Vector3.up, target.transform.position - transform.position);
+                    canShootAngle = -Vector3.Angle(Vector3.up, target.position - transform.position);
                 }
                 else
                 {
-                    canShootAngle = Vector3.Angle(Vector3.up, target.transform.position - transform.position);
+                    canShootAngle = Vector3.Angle(Vector3.up, target.position - transform.position);
                 }
 
                Transform missile1 = UserInfo.myPoolManager.Spawn(bullet.transform);
 
                // The prefab needs at least two children to serve as launch points.
-               missile1.transform.position = transform.GetChild(0).position;
-               missile1.transform.localRotation = Quaternion.Euler(0, 0, canShootAngle);
+               missile1.position = transform.GetChild(0).position;
+               missile1.localRotation = Quaternion.Euler(0, 0, canShootAngle);
                missile1.GetComponent<Bullet>().bulletSpeed = missilSpeed;
                missile1.GetComponent<Bullet>().isMine = true;
                missile1.GetComponent<Bullet>().enemy = target;
@@ -99,20 +99,20 @@ public class Missile : MonoBehaviour
                     hero.enemyDic.TryGetValue(hero.distances[1], out target);
 
                     canShootAngle = 0;
-                    if (target.transform.position.x > transform.position.x)
+                    if (target.position.x > transform.position.x)
                     {
-                        canShootAngle = -Vector3.Angle(Vector3.up, target.transform.position - transform.position);
+                        canShootAngle = -Vector3.Angle(Vector3.up, target.position - transform.position);
                     }
                     else
                     {
-                        canShootAngle = Vector3.Angle(Vector3.up, target.transform.position - transform.position);
+                        canShootAngle = Vector3.Angle(Vector3.up, target.position - transform.position);
                     }
 
                     Transform missile2 = UserInfo.myPoolManager.Spawn(bullet.transform);
 
 
-                    missile2.transform.position = transform.GetChild(1).position;
-                    missile2.transform.localRotation = Quaternion.Euler(0, 0, canShootAngle);
+                    missile2.position = transform.GetChild(1).position;
+                    missile2.localRotation = Quaternion.Euler(0, 0, canShootAngle);
                     missile2.GetComponent<Bullet>().bulletSpeed = missilSpeed;
                     missile2.GetComponent<Bullet>().isMine = true;
                     missile2.GetComponent<Bullet>().enemy = target;
@@ -124,20 +124,20 @@ public class Missile : MonoBehaviour
                     hero.enemyDic.TryGetValue(hero.distances[0], out target);
 
                     canShootAngle = 0;
-                    if (target.transform.position.x > transform.position.x)
+                    if (target.position.x > transform.position.x)
                     {
-                        canShootAngle = -Vector3.Angle(Vector3.up, target.transform.position - transform.position);
+                        canShootAngle = -Vector3.Angle(Vector3.up, target.position - transform.position);
                     }
                     else
                     {
-                        canShootAngle = Vector3.Angle(Vector3.up, target.transform.position - transform.position);
+                        canShootAngle = Vector3.Angle(Vector3.up, target.position - transform.position);
                     }
 
                     Transform missile2 = UserInfo.myPoolManager.Spawn(bullet.transform);
 
 
-                    missile2.transform.position = transform.GetChild(1).position;
-                    missile2.transform.localRotation = Quaternion.Euler(0, 0, canShootAngle);
+                    missile2.position = transform.GetChild(1).position;
+                    missile2.localRotation = Quaternion.Euler(0, 0, canShootAngle);
                     missile2.GetComponent<Bullet>().bulletSpeed = missilSpeed;
                     missile2.GetComponent<Bullet>().isMine = true;
                     missile2.GetComponent<Bullet>().enemy = target;

@@ -21,7 +21,7 @@ public class MissileEnemy : MonoBehaviour
     /// <summary>
     /// Used to take this enemy off its round's count once the missile is fired.
     /// </summary>
-    public EnemyBornRound enermyBornRound;
+    public EnemyBornRound enemyBornRound;
 
     /// <summary>
     /// 导弹发射时，在屏幕上显示提示的时间
@@ -108,7 +108,7 @@ public class MissileEnemy : MonoBehaviour
         // Once fired, this object goes back to the pool and counts as gone from its round.
         UserInfo.myPoolManager.Despawn(transform);
 
-        if (enermyBornRound.enemyLevelRound != null)
-            enermyBornRound.enemyLevelRound.enemyCount--;
+        if (enemyBornRound.enemyLevelRound != null)
+            enemyBornRound.enemyLevelRound.enemyCount--;
     }
 }

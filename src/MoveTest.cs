@@ -3,7 +3,7 @@ using UnityEngine;
 public class MoveTest : MonoBehaviour
 {
     private float i=0;
-    private bool isbool=true;
+    private bool isMovingUp=true;
     void Start()
     {
         
@@ -11,7 +11,7 @@ public class MoveTest : MonoBehaviour
     
     void Update()
     {
-        if (isbool)
+        if (isMovingUp)
         {
             i += Time.deltaTime;
             transform.Translate(Vector3.up * Time.deltaTime);
@@ -26,10 +26,10 @@ public class MoveTest : MonoBehaviour
         // swings between +2 and -2.
         if (i >= 2)
         {
-            isbool = false;
+            isMovingUp = false;
         }else if (i <= -2)
         {
-            isbool = true;
+            isMovingUp = true;
         }
     }
 }

@@ -66,7 +66,7 @@ public class Muzzle : MonoBehaviour
     /// <summary>
     /// 跟随目标
     /// </summary>
-    private bool isFollowGounp = true;
+    private bool isFollowGroup = true;
 
 
     /// <summary>
@@ -123,7 +123,7 @@ public class Muzzle : MonoBehaviour
         times = 0;
         // The pattern starts again from its first group, volley and muzzle.
         shootGroupIndex = shootDelayIndex = shootIndex = muzzleCount = 0;
-        isFollowGounp = true;
+        isFollowGroup = true;
 
     }
 
@@ -201,7 +201,7 @@ public class Muzzle : MonoBehaviour
 
         // Aims only on the first volley and when a FOLLOWGROUP group starts. Other volleys reuse
         // the last angle z.
-        if (isFollowGounp)
+        if (isFollowGroup)
         {
             if (heroTrans.position.x > transform.position.x)
             {
@@ -221,7 +221,7 @@ public class Muzzle : MonoBehaviour
                 z = Vector3.Angle(Vector3.up, heroTrans.position - transform.position);
             }
 
-            isFollowGounp = false;
+            isFollowGroup = false;
         }
 
         // One bullet per fire position, all with the same angle.
@@ -271,7 +271,7 @@ public class Muzzle : MonoBehaviour
 
             if (muzzleInfos[muzzleCount].enemeyFire.bulletInfos[shootGroupIndex].bulletType == Bullet.bulletType.FOLLOWGROUP)
             {
-                isFollowGounp = true;
+                isFollowGroup = true;
             }
 
         }

@@ -67,7 +67,7 @@ public class OVER : StackUIBase
 
         if(movieButtonObj != null && UserConfig.GetInst().curADType == AdsTest.ADTYPE.UNITY)
         {
-            movieButtonObj.gameObject.SetActive(UnityEngine.Advertisements.Advertisement.IsReady("continue"));
+            movieButtonObj.SetActive(UnityEngine.Advertisements.Advertisement.IsReady("continue"));
         }
 	}
 
@@ -114,10 +114,10 @@ public class OVER : StackUIBase
     public void ClickCoin()
     {
         isOverTime = false;
-        bool flag = UserInfo.SpendDiamond(GameInst<GameUIManager>.GetInst().continueMatchIndex + 1);
+        bool isSpent = UserInfo.SpendDiamond(GameInst<GameUIManager>.GetInst().continueMatchIndex + 1);
         SoundManager.GetInst().PlaySound(SoundManager.AudioClips.clickButton, 1);
         gameObject.SetActive(false);
-        if (flag)
+        if (isSpent)
         {           
             ContinueSuccess();
         }

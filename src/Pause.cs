@@ -60,13 +60,13 @@ public class Pause : GameInst<Pause>
     }
 
     //设置震动
-    public void SetVibrateEnable(bool isEnadble)
+    public void SetVibrateEnable(bool isEnable)
     {
-        if(PlayerPrefs.GetInt(UserInfo.ISVIBRATE) == 0 || isEnadble == true)
+        if(PlayerPrefs.GetInt(UserInfo.ISVIBRATE) == 0 || isEnable == true)
         {
             SoundManager.GetInst().PlaySound(SoundManager.AudioClips.clickButton, 1);
         }
-        PlayerPrefs.SetInt(UserInfo.ISVIBRATE, isEnadble ? 0 : 1);
+        PlayerPrefs.SetInt(UserInfo.ISVIBRATE, isEnable ? 0 : 1);
         if (HeroCollider.GetInst() != null)
         {
             HeroCollider.GetInst().isVibrate = PlayerPrefs.GetInt(UserInfo.ISVIBRATE) == 0 ? true : false;

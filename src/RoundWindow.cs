@@ -51,7 +51,7 @@ public class RoundWindow : MonoBehaviour
     {
         SoundManager.GetInst().PlaySound(SoundManager.AudioClips.clickButton, 1);
 
-        // This has to be set before Play, which calls QuikStart on it.
+        // This has to be set before Play, which calls QuickStart on it.
         enemyLevelRound = mPrefab.GetComponent<EnemyLevelRound>();
         //销毁掉原有界面
         for (var child = 0; child < infoItemsManager.childCount; child++)
@@ -110,7 +110,7 @@ public class RoundWindow : MonoBehaviour
     /// </summary>
     public void Play()
     {
-        enemyLevelRound.QuikStart();
+        enemyLevelRound.QuickStart();
 
         //重置被选择物体的颜色
         if (EditUI.GetInst().roundSeletButton != null)

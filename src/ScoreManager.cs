@@ -58,7 +58,7 @@ public class ScoreManager : MonoBehaviour
                 }
                 else
                 {
-                    bmobUnity.Get<GameScore>("Commander", PlayerPrefs.GetString(UserInfo.OBJECTID), (resp, exception) =>
+                    bmobUnity.Get<GameScore>(GameScore.TABLENAME, PlayerPrefs.GetString(UserInfo.OBJECTID), (resp, exception) =>
                     {
                         if (exception != null)
                         {
@@ -95,7 +95,7 @@ public class ScoreManager : MonoBehaviour
                 //按照积分从高到低
                 query.OrderByDescending("score");
                 query.Limit(50);
-                bmobUnity.Find<GameScore>("Commander", query, (resp, exception) =>
+                bmobUnity.Find<GameScore>(GameScore.TABLENAME, query, (resp, exception) =>
                 {
                     if (exception != null)
                     {
@@ -112,8 +112,7 @@ public class ScoreManager : MonoBehaviour
                         GameObject go = Instantiate(Resources.Load("UI/ScoreItem")) as GameObject;
                         go.transform.SetParent(scoreItemParent, false);
                         go.transform.GetChild(0).GetComponent<Text>().text = number.ToString() + ".";
-                        string objectID = PlayerPrefs.GetString(UserInfo.OBJECTID);
-                        if (info.objectId == objectID)
+                        if (info.objectId == PlayerPrefs.GetString(UserInfo.OBJECTID))
                         {
                             numberText.text = number.ToString() + ".";
                         }
@@ -130,7 +129,7 @@ public class ScoreManager : MonoBehaviour
                         
                     }
                 });
-                scoreItemParent.GetComponent<RectTransform>().anchoredPosition = new Vector2(scoreItemParent.GetComponent<RectTransform>().anchoredPosition.x, -3800);
+                scoreItemParent.anchoredPosition = new Vector2(scoreItemParent.anchoredPosition.x, -3800);
                 break;
             case RankingType.ONLINRANKING:
                 break;

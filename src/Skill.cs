@@ -27,7 +27,7 @@ public class Skill : MonoBehaviour {
         Destroy(gameObject);
     }
 
-    IEnumerator CreateMisille(float time)
+    IEnumerator CreateMissile(float time)
     {
         yield return new WaitForSeconds(time);
         Vector3 pos = new Vector3(Random.Range(-10, 10), Random.Range(transform.position.y - 20, transform.position.y), 0);
@@ -35,10 +35,10 @@ public class Skill : MonoBehaviour {
         // Random.Range with ints excludes the upper bound, so only the first two entries of
         // blastPrefab are used; the list needs at least two.
         Transform blast = UserInfo.myPoolManager.Spawn(blastPrefab[Random.Range(0, 2)]);
-        blast.transform.position = pos;
-        blast.transform.eulerAngles = new Vector3(0, 0, Random.Range(0, 360));
+        blast.position = pos;
+        blast.eulerAngles = new Vector3(0, 0, Random.Range(0, 360));
         float sc = Random.Range(3f, 12f);
-        blast.transform.localScale = new Vector3(sc, sc, 1);
+        blast.localScale = new Vector3(sc, sc, 1);
      
 
     }
@@ -54,7 +54,7 @@ public class Skill : MonoBehaviour {
 
         for(int i = 0; i < 15; i++)
         {
-            StartCoroutine(CreateMisille(Random.Range(0.5f, 1.5f)));
+            StartCoroutine(CreateMissile(Random.Range(0.5f, 1.5f)));
         }
     }
 }

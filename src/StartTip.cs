@@ -15,16 +15,16 @@ public class StartTip : MonoBehaviour {
         }
         else
         {
-            int currectLevel = 1;
+            int currentLevel = 1;
             if (LoadingManager.GetInst() != null)
             {
-                currectLevel = LoadingManager.GetInst().sceneConfig.ID;
+                currentLevel = LoadingManager.GetInst().sceneConfig.ID;
             }
 
             // Only two digits are shown; for example, level 123 shows "2" and "3", and level 7
             // shows "0" and "7".
-            int oneNum = currectLevel % 10;
-            int tenNum = currectLevel / 10 % 10;
+            int oneNum = currentLevel % 10;
+            int tenNum = currentLevel / 10 % 10;
             // numberSprites must hold at least ten sprites, indexed by digits 0 to 9.
             oneImage.sprite = GameInst<GameUIManager>.GetInst().numberSprites[oneNum];
             tenImage.sprite = GameInst<GameUIManager>.GetInst().numberSprites[tenNum];

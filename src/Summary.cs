@@ -173,11 +173,9 @@ public class Summary : GameInst<Summary>
         PlayerPrefs.SetInt(UserInfo.HAVECOIN, PlayerPrefs.GetInt(UserInfo.HAVECOIN, 0) +
             GameInst<GameUIManager>.GetInst().coinCount);
 
-        string key = UserInfo.HAVECOINDATE;
-        System.DateTime defaultValue = System.DateTime.MinValue;
         // The date is parsed back with the current culture's format. When no date is stored,
         // MinValue is used, which counts as a different day and resets the daily count.
-        System.DateTime time = System.DateTime.Parse(PlayerPrefs.GetString(key, defaultValue.ToString()));
+        System.DateTime time = System.DateTime.Parse(PlayerPrefs.GetString(UserInfo.HAVECOINDATE, System.DateTime.MinValue.ToString()));
         if (UserInfo.IsOneDay(time, System.DateTime.Today))
         {
             PlayerPrefs.SetInt(UserInfo.DAYHAVECOIN, PlayerPrefs.GetInt(UserInfo.DAYHAVECOIN, 0) +
@@ -198,9 +196,9 @@ public class Summary : GameInst<Summary>
 
             GameScore gameScore = new GameScore();
             gameScore.score = GameInst<GameUIManager>.GetInst().score;
-            gameScore.useTime = GameInst<GameUIManager>.GetInst().times.ToString("f2") + "";
+            gameScore.useTime = GameInst<GameUIManager>.GetInst().times.ToString("f2");
             // Updates the online record whose ID is saved locally under OBJECTID.
-            bmobUnity.Update("Commander", PlayerPrefs.GetString(UserInfo.OBJECTID), gameScore, (resp, exception) => {
+            bmobUnity.Update(GameScore.TABLENAME, PlayerPrefs.GetString(UserInfo.OBJECTID), gameScore, (resp, exception) => {
                 if (exception != null)
                 {
                     print("查询失败, 失败原因为： " + exception.Message);
@@ -246,7 +244,7 @@ public class Summary : GameInst<Summary>
             // state it has.
             if (UserConfig.GetInst().curADType == AdsTest.ADTYPE.UNITY)
             {
-                doubleButton.gameObject.SetActive(Advertisement.IsReady("summary"));
+                doubleButton.SetActive(Advertisement.IsReady("summary"));
             }
         }
     }
