@@ -205,7 +205,7 @@ public class GiftAddCounter : MonoBehaviour
             int seconds = Mathf.FloorToInt(InitScriptName.InitScript.RestGiftTimer - minutes * 60);
 
             text.enabled = true;
-            text.text = string.Empty + string.Format("{0:00}:{1:00}", minutes, seconds);
+            text.text = string.Format("{0:00}:{1:00}", minutes, seconds);
 
             InitScriptName.InitScript.timeForReps = text.text;
         }

@@ -137,7 +137,7 @@ public class UpgradeAddCounter : MonoBehaviour
             int m = Mathf.FloorToInt(RestLifeTimer / 60);
             int s = Mathf.FloorToInt(RestLifeTimer - m * 60);
             text.enabled = true;
-            text.text = string.Empty + string.Format("{0:00}:{1:00}", m, s);
+            text.text = string.Format("{0:00}:{1:00}", m, s);
             // One diamond per started minute plus one: 125.7 s costs 3, and 59 s still costs 1.
             needDiamond = (int)(RestLifeTimer / 60) + 1;
             upgradeItem.timeUpObj.transform.GetChild(0).GetComponent<Text>().text = "X" + needDiamond;
